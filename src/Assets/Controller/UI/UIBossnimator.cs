@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UIBossnimator : MonoBehaviour {
+
+    void des()
+    {
+        Time.timeScale = 1;
+        Destroy(gameObject);
+    }
+
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class UpgradeButton : MonoBehaviour {
+    public GameObject notiObj;
+    public ThanksUpgradeControl[] upgradeItem;
+    
+    void Start () {
+        for (int i = 0; i < upgradeItem.Length; ++i)
+        {
+            if (upgradeItem[i].checkLevel())
+            {
+                notiObj.SetActive(true);
+                break;
+            }
+        }
+    }
+
+    public void CLickME()
+    {
+        notiObj.SetActive(false);
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class StartUiControl : MonoBehaviour
+{
+	public Slider bar;
+	int countStart;
+	string modemap;
+	public BoxStartControl[] boxStar;
+	public Text t;
+	public void Change(string mode,int indexm,float count)
+	{
+		bar.value = count /30f;
+		t.text = count + "/30";
+		for(int i=0;i< boxStar.Length;i++)
+		{
+			boxStar[i].ChangeMap(mode, indexm, (int)count);
+		}
+	}
+}

@@ -1,0 +1,302 @@
+using UnityEngine;
+using PathologicalGames;
+
+
+public class E4Control : EnemyBase
+{
+    public float speed;
+
+    private float speedAttack;
+
+    private float distanceAttack;
+    private float distanceBack;
+    public float[] ClampDistanceAttack;
+    public float[] ClampDistanceBack;
+
+    public float[] ClampTimeAttack;
+
+    private bool isMove;
+
+    public Transform EffPos;
+    #region implemented abstract members of EnemyBase
+
+    public override void Init(float Pos, int l)
+    {
+
+        base.Init(Pos, l);
+        distanceAttack = Random.Range(ClampDistanceAttack[0],ClampDistanceAttack[1]);
+
+        isMove = false;
+        speedAttack = 0;
+
+        Transform eff = PoolManager.Pools["effect"].Spawn("EffInit");
+        eff.localScale = ScaleInit;
+        eff.position = transform.position;
+    }
+
+    protected override void DoUpdate()
+    {
+        base.DoUpdate();
+        if (enemyState == EnemyState.run)
+        {
+            transform.position += new Vector3(-1, 0f, 0f) * speed * transform.right.x * Time.smoothDeltaTime;
+        }
+        else if (enemyState == EnemyState.moveback)
+        {
+
+            if (transform.position.x < PlayerControl.Instance.transform.position.x)
+            {
+                transform.eulerAngles = new Vector2(0, 180f);
+            }
+            else if (transform.position.x > PlayerControl.Instance.transform.position.x)
+            {
+                transform.eulerAngles = new Vector2(0, 0);
+            }
+
+            transform.position += new Vector3(1, 0f, 0f) * speed * transform.right.x * Time.smoothDeltaTime;
+        }
+        else if(enemyState == EnemyState.attack && isMove)
+        {
+            transform.position += new Vector3(-transform.right.x * speedAttack , 0 , 0) * Time.deltaTime;
+        }
+
+    }
+
+    void OutRun()
+    {
+        if (enemyState == EnemyState.run)
+        {
+            if (transform.position.x < PlayerControl.Instance.transform.position.x)
+            {
+                transform.eulerAngles = new Vector2(0, 180f);
+            }
+            else if (transform.position.x > PlayerControl.Instance.transform.position.x)
+            {
+                transform.eulerAngles = new Vector2(0, 0);
+            }
+
+            if (Mathf.Abs(transform.position.x - PlayerControl.Instance.transform.position.x) <= distanceAttack)
+            {
+                CallAttack();
+            }
+        }
+        else if (enemyState == EnemyState.moveback)
+        {
+            if (Mathf.Abs(transform.position.x - PlayerControl.Instance.transform.position.x) >= distanceBack || (transform.position.x >= CameraControl.Instance.MaxX + 8.4f || transform.position.x <= CameraControl.Instance.minX - 8.4f))
+            {
+                if (Random.Range(0, 2) == 0)
+                {
+                    Idle();
+                }
+                else
+                {
+                    CallRun();
+                }
+
+            }
+        }
+    }
+
+    void CallRun()
+    {
+        if (enemyState == EnemyState.die)
+            return;
+        enemyState = EnemyState.run;
+        animator.Play("Run", 0, 0.0f);
+        distanceAttack = Random.Range(ClampDistanceAttack[0], ClampDistanceAttack[1]);
+
+        if (transform.position.x < PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 180f);
+        }
+        else if (transform.position.x > PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 0);
+        }
+    }
+
+    void OutAttack()
+    {
+        if (enemyState == EnemyState.die)
+            return;
+        rbody.velocity = Vector3.zero;
+        if (Random.Range(0, 3) == 0)
+        {
+            MoveBack();
+        }
+        else
+        {
+            Idle();
+        }
+    }
+
+    void AddForceAttack()
+    {
+        rbody.velocity = new Vector3(0, 12, 0);
+        isMove = true;
+        speedAttack = Mathf.Clamp(1f,Mathf.Abs( transform.position.x - PlayerControl.Instance.transform.position.x),6f);
+
+    }
+
+    void EndAttack()
+    {
+        isMove = false;
+    }
+
+    void CallEffAttack()
+    {
+        PoolManager.Pools["effect"].Spawn("EffSkillE4").position = EffPos.position;
+    }
+
+    void MoveBack()
+    {
+        if (enemyState == EnemyState.die)
+            return;
+
+        distanceBack = Random.Range(ClampDistanceBack[0], ClampDistanceBack[1]);
+
+        enemyState = EnemyState.moveback;
+        animator.Play("Run", 0, 0.0f);
+        if (transform.position.x < PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 180f);
+        }
+        else if (transform.position.x > PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 0);
+        }
+
+
+    }
+
+    void Idle()
+    {
+        if (enemyState == EnemyState.die)
+            return;
+        if (transform.position.x < PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 180f);
+        }
+        else if (transform.position.x > PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 0);
+        }
+        enemyState = EnemyState.idle;
+        animator.Play("Idle", 0, 0.0f);
+        Invoke("ChangeIsAttack", Random.Range(ClampTimeAttack[0], ClampTimeAttack[1]));
+    }
+
+    void OutIdle()
+    {
+        if (isAttack)
+        {
+            CallAttack();
+        }
+    }
+
+    void CallAttack()
+    {
+        if (enemyState == EnemyState.die)
+            return;
+        if (Mathf.Abs(transform.position.x - PlayerControl.Instance.transform.position.x) <= distanceAttack)
+        {
+            enemyState = EnemyState.attack;
+            animator.Play("Skill1", 0, 0.0f);
+            isAttack = false;
+        }
+        else
+        {
+            CallRun();
+        }
+    }
+    #endregion
+
+    #region implemented abstract members of EnemyBase
+
+    public override void hit(float value, bool isFall, bool isCreat)
+    {
+        base.hit(value, isFall, isCreat);
+        Transform eff = PoolManager.Pools["effect"].Spawn("EffHit");
+        eff.position = transform.position + new Vector3(-0.28f, 0.68f, 0f) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
+        eff.right = new Vector3(Mathf.Sign(transform.position.x - PlayerControl.Instance.transform.position.x), 0f, 0f);
+
+		isMove = false;
+
+        if (hp <= 0)
+        {
+            die();
+            return;
+        }
+
+        if (isFall && enemyState != EnemyState.moveback)
+        {
+            enemyState = EnemyState.fall;
+            animator.Play("Knockdown", 0, 0.0f);
+            rbody.velocity = Vector3.zero;
+            CancelInvoke();
+        }
+    }
+
+    public override void hit(float value, Vector3 PosAttack, bool isCreat)
+    {
+        base.hit(value, PosAttack, isCreat);
+        Transform eff = PoolManager.Pools["effect"].Spawn("EffHit");
+        eff.position = transform.position + new Vector3(-0.28f, 0.68f, 0f) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
+        eff.right = new Vector3(Mathf.Sign(transform.position.x - PlayerControl.Instance.transform.position.x), 0f, 0f);
+
+		isMove = false;
+        if (hp <= 0)
+        {
+            die();
+            return;
+        }
+
+        if ( enemyState == EnemyState.moveback || enemyState == EnemyState.run)
+		{
+            enemyState = EnemyState.hit;
+            animator.Play("Behit", 0, 0.0f);
+            rbody.velocity = new Vector3(Mathf.Sign(transform.position.x - PosAttack.x) * 7, 0, 0);
+            CancelInvoke();
+        }
+    }
+
+    public override void die()
+    {
+        base.die();
+        gameObject.layer = LayerMask.NameToLayer("edie");
+        animator.Play("Die", 0, 0.0f);
+        CancelInvoke();
+        isMove = false;
+        rbody.velocity = Vector3.zero;
+    }
+    public override void DieCall()
+    {
+        base.DieCall();
+        gameObject.layer = LayerMask.NameToLayer("edie");
+        animator.Play("Die", 0, 0.0f);
+        CancelInvoke();
+        isMove = false;
+        rbody.velocity = Vector3.zero;
+    }
+    #endregion
+
+
+    void OutHit()
+    {
+        if (enemyState == EnemyState.die)
+            return;
+        rbody.velocity = Vector3.zero;
+        if (isAttack)
+        {
+            CallAttack();
+        }
+        else if (Mathf.Abs(transform.position.x - PlayerControl.Instance.transform.position.x) <= distanceAttack)
+        {
+            Idle();
+        }
+        else
+        {
+            CallRun();
+        }
+    }
+}

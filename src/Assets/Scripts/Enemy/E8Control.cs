@@ -1,0 +1,216 @@
+using System.Collections.Generic;
+using PathologicalGames;
+using UnityEngine;
+
+public class E8Control : EnemyBase
+{
+    public float speed;
+    private float distanceAttack;
+    public Transform[] PosAttack;
+    public List<BulletE8Control> ListBl;
+    public List<Bullet2E8Control> ListBl2;
+    public float[] ClampDistanceAttack;
+    public float[] ClampTimeAttack;
+
+    public override void Init(float Pos, int l)
+    {
+        base.Init(Pos, l);
+        distanceAttack = UnityEngine.Random.Range(ClampDistanceAttack[0], ClampDistanceAttack[1]);
+        ListBl = new List<BulletE8Control>();
+        Transform effect = PoolManager.Pools["effect"].Spawn("EffInit");
+        effect.localScale = ScaleInit;
+        effect.position = transform.position;
+        ListBl2 = new List<Bullet2E8Control>();
+    }
+
+    protected override void DoUpdate()
+    {
+        base.DoUpdate();
+        if (enemyState == EnemyState.run)
+        {
+            transform.position += new Vector3(-1, 0, 0) * speed * transform.right.x * Time.smoothDeltaTime;
+        }
+    }
+    void OutRun()
+    {
+        if (transform.position.x < PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 180);
+        }
+        else if (transform.position.x > PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 0);
+        }
+        if (Mathf.Abs(transform.position.x - PlayerControl.Instance.transform.position.x) <= distanceAttack)
+            CallAttack();
+    }
+    void Idle()
+    {
+        if (enemyState == EnemyState.die)
+            return;
+        if (transform.position.x < PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 180);
+        }
+        else if (transform.position.x > PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 0);
+        }
+        enemyState = EnemyState.idle;
+        animator.Play("Idle", 0, 0);
+        Invoke("ChangeIsAttack", UnityEngine.Random.Range(ClampTimeAttack[0], ClampTimeAttack[1]));
+    }
+    void OutIdle()
+    {
+        if (isAttack)
+            CallAttack();
+    }
+    void CallRun()
+    {
+        if (enemyState == EnemyState.die)
+            return;
+        enemyState = EnemyState.run;
+        animator.Play("Run", 0, 0);
+        distanceAttack = UnityEngine.Random.Range(ClampDistanceAttack[0], ClampDistanceAttack[1]);
+        if (transform.position.x < PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 180);
+        }
+        else if (transform.position.x > PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 0);
+        }
+    }
+    void CallAttack()
+    {
+        if (enemyState == EnemyState.die)
+            return;
+        isAttack = false;
+        enemyState = EnemyState.attack;
+        animator.Play("Skill" + UnityEngine.Random.Range(1, 3), 0, 0);
+    }
+    void CallBullet1()
+    {
+        if (enemyState == EnemyState.die)
+            return;
+        Transform effect = PoolManager.Pools["enemy"].Spawn("bullet1E8");
+        effect.GetComponent<BulletE8Control>().Init(PosAttack[0], this, damage);
+        ListBl.Add(effect.GetComponent<BulletE8Control>());
+    }
+    void CallBullet12()
+    {
+        if (enemyState == EnemyState.die)
+            return;
+        Transform effect = PoolManager.Pools["enemy"].Spawn("bullet2E8");
+        effect.GetComponent<Bullet2E8Control>().Init(PosAttack[1], this);
+        ListBl2.Add(effect.GetComponent<Bullet2E8Control>());
+    }
+    void OutAttack()
+    {
+        if (enemyState == EnemyState.die)
+            return;
+        distanceAttack = UnityEngine.Random.Range(ClampDistanceAttack[0], ClampDistanceAttack[1]);
+        if (Mathf.Abs(transform.position.x - PlayerControl.Instance.transform.position.x) <= distanceAttack)
+        {
+            Idle();
+        }
+        else if (Random.Range(0, 3) == 0)
+        {
+            CallRun();
+        }
+        else
+        {
+            Idle();
+        }
+    }
+    public override void hit(float value, bool isFall, bool isCreat)
+    {
+        base.hit(value, isFall, isCreat);
+        Transform effect = PoolManager.Pools["effect"].Spawn("EffHit");
+        effect.position = transform.position + new Vector3(0, 1, 0) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
+        effect.right = new Vector3(Mathf.Sign(transform.position.x - PlayerControl.Instance.transform.position.x), 0, 0);
+        if (hp <= 0)
+            die();
+        else if (isFall && enemyState != EnemyState.die)
+        {
+            enemyState = EnemyState.fall;
+            animator.Play("Knockdown", 0, 0);
+            rbody.velocity = Vector3.zero;
+            if (ListBl2.Count > 0)
+            {
+                for (int i = ListBl2.Count - 1; i >= 0; i--)
+                {
+                    ListBl2[i].DisableObj();
+                }
+            }
+            CancelInvoke();
+        }
+    }
+    public override void hit(float value, Vector3 PosAttack, bool isCreat)
+    {
+        base.hit(value, PosAttack, isCreat);
+        Transform effect = PoolManager.Pools["effect"].Spawn("EffHit");
+        effect.position = transform.position + new Vector3(0, 1, 0) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
+        effect.right = new Vector3(Mathf.Sign(transform.position.x - PlayerControl.Instance.transform.position.x), 0, 0);
+        if (hp <= 0)
+            die();
+    }
+    public override void die()
+    {
+        base.die();
+        gameObject.layer = LayerMask.NameToLayer("edie");
+        animator.Play("Die", 0, 0);
+        CancelInvoke();
+        if (ListBl.Count > 0)
+        {
+            for (int i = ListBl.Count - 1; i >= 0; i--)
+            {
+                ListBl[i].DisableObj();
+            }
+        }
+        if (ListBl2.Count > 0)
+        {
+            for (int i = ListBl2.Count - 1; i >= 0; i--)
+            {
+                ListBl2[i].DisableObj();
+            }
+        }
+    }
+    public override void DieCall()
+    {
+        base.DieCall();
+        gameObject.layer = LayerMask.NameToLayer("edie");
+        animator.Play("Die", 0, 0);
+        CancelInvoke();
+        if (ListBl.Count > 0)
+        {
+            for (int i = ListBl.Count - 1; i >= 0; i--)
+            {
+                ListBl[i].DisableObj();
+            }
+        }
+        if (ListBl2.Count > 0)
+        {
+            for (int i = ListBl2.Count - 1; i >= 0; i--)
+            {
+                ListBl2[i].DisableObj();
+            }
+        }
+    }
+    void OutHit()
+    {
+        if (enemyState == EnemyState.die)
+            return;
+        rbody.velocity = Vector3.zero;
+        if (isAttack)
+            CallAttack();
+        else if (Mathf.Abs(transform.position.x - PlayerControl.Instance.transform.position.x) <= distanceAttack)
+        {
+            Idle();
+        }
+        else
+        {
+            CallRun();
+        }
+    }
+}

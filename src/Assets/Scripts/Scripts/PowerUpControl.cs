@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PowerUpControl : MonoBehaviour
+{
+    public static bool powerUpAttack = false, powerUpDefense, powerUpHealths, AutoPlay;
+}

@@ -1,0 +1,227 @@
+using PathologicalGames;
+using UnityEngine;
+
+public class E14Control : EnemyBase
+{
+    [Header("Property E10")]
+    public float speed;
+    float distanceAttack;
+    float distanceBack;
+    public float[] ClampDistanceAttack;
+     public float[] ClampDistanceBack;
+    public float[] ClampTimeAttack;
+
+    public override void Init(float Pos, int l)
+    {
+        base.Init(Pos, l);
+        distanceAttack = Random.Range(ClampDistanceAttack[0], ClampDistanceAttack[1]);
+
+        Transform a = PoolManager.Pools["effect"].Spawn("EffInit");
+        a.localScale = ScaleInit;
+        a.position = transform.position;
+    }
+
+    protected override void DoUpdate()
+    {
+        base.DoUpdate();
+        if (enemyState == EnemyState.run)
+        {
+            transform.position += new Vector3(-1, 0) * speed * transform.right.x * Time.smoothDeltaTime;
+        }
+        else if (enemyState == EnemyState.moveback)
+        {
+            if (transform.position.x < PlayerControl.Instance.transform.position.x)
+            {
+                transform.eulerAngles = new Vector2(0, 180);
+            }
+            else if (transform.position.x > PlayerControl.Instance.transform.position.x)
+            {
+                transform.eulerAngles = new Vector2(0, 0);
+            }
+            transform.position += new Vector3(1, 0) * speed * transform.right.x * Time.smoothDeltaTime;
+        }
+    }
+  
+ 
+    void OutRun()
+    {
+        if (enemyState == EnemyState.run)
+        {
+            if (transform.position.x < PlayerControl.Instance.transform.position.x)
+            {
+                transform.eulerAngles = new Vector2(0, 180);
+            }
+            else if (transform.position.x > PlayerControl.Instance.transform.position.x)
+            {
+                transform.eulerAngles = new Vector2(0, 0);
+            }
+
+            if (Mathf.Abs(transform.position.x - PlayerControl.Instance.transform.position.x) <= distanceAttack && enemyState != EnemyState.die)
+            {
+                CallAttack();
+            }
+        }
+        else if (enemyState == EnemyState.moveback)
+        {
+            if (Mathf.Abs(transform.position.x - PlayerControl.Instance.transform.position.x) >= distanceBack || (transform.position.x >= CameraControl.Instance.MaxX + 8.4f || transform.position.x <= CameraControl.Instance.minX - 8.4f))
+            {
+                if (Random.Range(0, 3) <= 1)
+                {
+                    Idle();
+                }
+                else
+                {
+                    CallRun();
+                }
+            }
+        }
+    }
+
+    void CallRun()
+    {
+        if (enemyState == EnemyState.die)
+        {
+            return;
+        }
+
+        enemyState = EnemyState.run;
+        animator.Play("Run", 0, 0);
+        distanceAttack = Random.Range(ClampDistanceAttack[0], ClampDistanceAttack[1]);
+        if (transform.position.x < PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 180);
+        }
+        else if (transform.position.x > PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 0);
+        }
+    }
+
+    void OutAttack() 
+    {
+        if (enemyState == EnemyState.die)
+        {
+            return;
+        }
+        if(Random.Range(0,3)==0)
+        {
+            MoveBack();
+        }
+        else
+        {
+            Idle();
+        }
+
+    }
+
+    void MoveBack()
+    {
+        if (enemyState == EnemyState.die)
+        {
+            return;
+        }
+        distanceBack = Random.Range(ClampDistanceBack[0], ClampDistanceBack[1]);
+        enemyState = EnemyState.moveback;
+        animator.Play("Run", 0, 0);
+        if (transform.position.x < PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 180);
+        }
+        else if (transform.position.x > PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 0);
+        }
+    }
+
+    void Idle()
+    {
+        if (enemyState == EnemyState.die)
+        {
+            return;
+        }
+        if (transform.position.x < PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 180);
+        }
+        else if (transform.position.x > PlayerControl.Instance.transform.position.x)
+        {
+            transform.eulerAngles = new Vector2(0, 0);
+        }
+        enemyState = EnemyState.idle;
+        animator.Play("Idle", 0, 0);
+        Invoke("ChangeIsAttack", Random.Range(ClampTimeAttack[0], ClampTimeAttack[1]));
+    }
+
+    void OutIdle()
+    {
+        if (isAttack)
+        {
+            CallAttack();
+        }
+    }
+    void CallAttack()
+    {
+        if (enemyState == EnemyState.die)
+        {
+            return;
+        }
+
+        if (Mathf.Abs(transform.position.x - PlayerControl.Instance.transform.position.x) <= distanceAttack)
+        {
+            enemyState = EnemyState.attack;
+            animator.Play("Skill1", 0, 0);
+            isAttack = false;
+        }
+        else
+        {
+            CallRun();
+        }
+    }
+
+    public override void hit(float value, bool isFall, bool isCreat)
+    {
+        base.hit(value, isFall, isCreat);
+        Transform eff = PoolManager.Pools["effect"].Spawn("EffHit");
+        eff.position = transform.position + new Vector3(0, 0.35f, 0) + new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
+
+        eff.right = new Vector3(Mathf.Sign(transform.position.x - PlayerControl.Instance.transform.position.x), 0, 0);
+
+        if (hp <= 0)
+        {
+            die();
+         
+        }
+    }
+    public override void hit(float value, Vector3 PosAttack,bool isCreat)
+    {
+        base.hit(value, PosAttack, isCreat);
+        Transform eff = PoolManager.Pools["effect"].Spawn("EffHit");
+        eff.position = transform.position + new Vector3(0, 0.35f, 0) + new Vector3(Random.Range(-0.25f, 0.05f), Random.Range(-0.15f, 0.15f));
+
+        eff.right = new Vector3(Mathf.Sign(transform.position.x - PlayerControl.Instance.transform.position.x), 0, 0);
+
+        if (hp <= 0)
+        {
+            die();
+ 
+        }
+    }
+
+    public override void die()
+    {
+        base.die();
+        gameObject.layer = LayerMask.NameToLayer("edie");
+        animator.Play("Die" + Random.Range(0, 2), 0, 0);
+
+        CancelInvoke();
+    }
+
+    public override void DieCall()
+    {
+        base.DieCall();
+        gameObject.layer = LayerMask.NameToLayer("edie");
+        animator.Play("Die" + Random.Range(0, 2), 0, 0);
+
+        CancelInvoke();
+    }
+}
