@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class BulletBoss3Control : MonoBehaviour {
+public class BulletBoss3RayControl : BulletBoss3Control {
     public float damge, speed;
     public LayerMask Layergr;
     public Boss3Control boss;

@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+// The game's start: registers the scenes and the Resources assets, then runs the host on the first scene.
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        Register();
+        Host.Run("Loading");
+    }
+
+    public static void Register()
+    {
+        SceneManager.Register("Loading", Loading.Build);
+        Loading.Register();
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts the game as the program does, on a fresh PlayerPrefs file; Restart keeps the file.
+public abstract class GameTest : IDisposable
+{
+    readonly string prefs = Path.GetTempFileName();
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS", prefs);
+        Host.Reset();
+        PlayerPrefs.DeleteAll();
+        Program.Register();
+    }
+
+    protected static string Load(string scene) => Capture(() => Host.Load(scene));
+
+    protected static string Restart()
+    {
+        Host.Reset();
+        return Load("Loading");
+    }
+
+    protected static string Run(params string[] lines) => Capture(() => { foreach (string l in lines) Host.Execute(l); });
+
+    protected static string Show(string target = null) => Host.Show(target);
+
+    static string Capture(Action action)
+    {
+        var output = new StringWriter();
+        TextWriter old = Console.Out;
+        Console.SetOut(output);
+        try { action(); }
+        finally { Console.SetOut(old); }
+        return output.ToString();
+    }
+
+    public void Dispose() => File.Delete(prefs);
+}
