@@ -14,5 +14,10 @@ public static class Program
     {
         SceneManager.Register("Loading", Loading.Build);
         Loading.Register();
+        SceneManager.Register("Menu", Menu.Build);
+        Menu.Register();
+        foreach (string scene in new[] { "GamePlay", "GamePlay 1", "GamePlay 2", "GamePlayTur", "GamePlayTry" })
+            SceneManager.Register(scene, GamePlay.Build);
+        GamePlayHud.Register();
     }
 }

@@ -12,18 +12,23 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
+        float fill = 1;
+        public float fillAmount { get => fill; set => fill = Mathf.Clamp(value, 0, 1); }
     }
     public class Button : Behaviour
     {
         public bool interactable = true;
     }
+    /// <summary>`send SLIDER set_value 0.5` moves it, as a drag would.</summary>
     public class Slider : Behaviour
     {
-        public float value;
+        float current;
+        public float value { get => current; set => current = value; }
     }
+    /// <summary>`send TOGGLE set_isOn false` switches it, as a tap would.</summary>
     public class Toggle : Behaviour
     {
-        public bool isOn;
+        bool on;
+        public bool isOn { get => on; set => on = value; }
     }
 }

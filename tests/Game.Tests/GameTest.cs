@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.Purchasing;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -14,6 +15,7 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("PLAYERPREFS", prefs);
         Host.Reset();
         PlayerPrefs.DeleteAll();
+        UnityPurchasing.PayForTests(false);
         Program.Register();
     }
 

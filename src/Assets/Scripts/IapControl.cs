@@ -259,7 +259,7 @@ public class IapControl : MonoBehaviour, IStoreListener {
 				price +=(lv*MenuControl.Instance.baseGame[i].basePriceUp+(lv+1)*lv*lv*lv*MenuControl.Instance.baseGame[i].valuePriceUp);
 			}
 			MenuControl.Instance.Gold=PlayerPrefs.GetFloat("gold")+Convert.ToInt32(price*5);
-			MenuControl.Instance.ShowAllNormalItem( new int[] {0,1,2},new float[] {price*5,800,600});
+			MenuControl.Instance.ShowAllNormalItem( new int[] {0,1,2},new float[] {price*5,1200,600});
 			break;
 			case "bundle6":
 			StaminaControl.Instance.changeStamina(400,true);
@@ -267,7 +267,7 @@ public class IapControl : MonoBehaviour, IStoreListener {
 			PlayerPrefs.SetInt("powerupAttack",PlayerPrefs.GetInt("powerupAttack")+30);
 			PlayerPrefs.SetInt("powerupDefense",PlayerPrefs.GetInt("powerupDefense")+30);
 			PlayerPrefs.SetInt("powerupHealths",PlayerPrefs.GetInt("powerupHealths")+30);
-			MenuControl.Instance.ShowAllNormalItem( new int[] {2,3,4,5},new float[] {400,20,20,20});
+			MenuControl.Instance.ShowAllNormalItem( new int[] {2,3,4,5},new float[] {400,30,30,30});
 			break;
 			case "bundle7":
 			MenuControl.Instance.Gem =PlayerPrefs.GetFloat("gem")+3000;
@@ -279,7 +279,7 @@ public class IapControl : MonoBehaviour, IStoreListener {
 			MenuControl.Instance.Gold=PlayerPrefs.GetFloat("gold")+Convert.ToInt32(price*25);
 			PlayerPrefs.SetInt("powerupAttack",PlayerPrefs.GetInt("powerupAttack")+40);
 			PlayerPrefs.SetInt("powerupDefense",PlayerPrefs.GetInt("powerupDefense")+40);
-			MenuControl.Instance.ShowAllNormalItem( new int[] {0,1,3,4},new float[] {price*25,1350,40,40});
+			MenuControl.Instance.ShowAllNormalItem( new int[] {0,1,3,4},new float[] {price*25,3000,40,40});
 			break;
 			case "bundle8":
 			StaminaControl.Instance.changeStamina(800,true);
@@ -290,7 +290,7 @@ public class IapControl : MonoBehaviour, IStoreListener {
 				price +=(lv*MenuControl.Instance.baseGame[i].basePriceUp+(lv+1)*lv*lv*lv*MenuControl.Instance.baseGame[i].valuePriceUp);
 			}
 			MenuControl.Instance.Gold=PlayerPrefs.GetFloat("gold")+Convert.ToInt32(price*35);
-			MenuControl.Instance.ShowAllNormalItem( new int[] {0,1,2},new float[] {price*35,2000,800});
+			MenuControl.Instance.ShowAllNormalItem( new int[] {0,1,2},new float[] {price*35,5000,800});
 			break;
 		
 		#endregion

@@ -134,7 +134,7 @@ public class E4Control : EnemyBase
     {
         rbody.velocity = new Vector3(0, 12, 0);
         isMove = true;
-        speedAttack = Mathf.Clamp(1f,Mathf.Abs( transform.position.x - PlayerControl.Instance.transform.position.x),6f);
+        speedAttack = Mathf.Clamp(Mathf.Abs( transform.position.x - PlayerControl.Instance.transform.position.x),1f,6f);
 
     }
 

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GetoShopMenu : MonoBehaviour
+{
+    public void Close()
+    {
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+[System.Serializable]
+public class ListRing {
+	public List<GearBase> listring = new List<GearBase> ();
+}

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+[System.Serializable]
+public class ListWeapon {
+	public List<GearBase> listweapon = new List<GearBase> ();
+}

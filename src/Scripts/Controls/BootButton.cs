@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class BootButton : MonoBehaviour
+{
+    public void Init()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public void ClickMe()
+    {
+        PlayerControl.Instance.BootPowerup();
+        gameObject.SetActive(false);
+    }
+}
