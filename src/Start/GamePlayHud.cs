@@ -37,7 +37,7 @@ public static class GamePlayHud
         ui.GraySkill = new GrayUISkillControl[4];
         for (int i = 0; i < 4; i++)
         {
-            GameObject bt = Obj(i < 3 ? "Skill" + (i + 1) : "Dash", cv);
+            GameObject bt = Obj(i < 3 ? "Skill" + (i + 1) + "Bt" : "DashBt", cv);
             ui.GraySkill[i] = bt.AddComponent<GrayUISkillControl>();
             ui.GraySkill[i].button = bt.AddComponent<Button>();
             if (i < 3)
@@ -74,7 +74,7 @@ public static class GamePlayHud
 
         ui.pausePopUp = Obj("Pause", cv, false).AddComponent<PausePopUp>();
         Txt("Title", ui.pausePopUp.gameObject, "PAUSE");
-        ui.notisl = Obj("Noti", cv, false).AddComponent<notiEnless>();
+        ui.notisl = Obj("Notice", cv, false).AddComponent<notiEnless>();
         ui.notisl.t = Txt("Text", ui.notisl.gameObject);
         ui.outof = Obj("OutOfGold", cv, false).AddComponent<OutOffGoldControl>();
         ui.outof.t = Txt("Text", ui.outof.gameObject);

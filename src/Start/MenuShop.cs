@@ -78,7 +78,7 @@ public static class MenuShop
             slot.img = Img("Icon", slot.transform);
             slot.Name = Txt("Name", slot.transform);
             slot.lvelText = Txt("Level", Obj("LevelBadge", slot.transform).transform);
-            slot.txt = Obj("Gain", slot.transform);
+            slot.txt = Obj("Gain", slot.transform, false);
             slot.txtmesh = slot.txt.AddComponent<TextMeshProUGUI>();
             gearUI.GearObjList[i] = slot;
         }

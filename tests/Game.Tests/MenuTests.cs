@@ -37,6 +37,20 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void TheInventoryTutorialShowsAtItsStageOnly()
+    {
+        Load("Loading");
+        Restart();
+        PlayerPrefs.SetInt("ftur", 3);
+        EnterMenu();
+        Run("send MenuControl InventoryBt true");
+        Assert.Equal("Tap an item, then Equip to wear it.", TutorialMenu.Instance.t.text);
+        Assert.Equal(4, PlayerPrefs.GetInt("ftur"));
+        Run("send TutorialMenu Close", "send MenuControl CloseAllPanel", "send MenuControl InventoryBt true");
+        Assert.Null(TutorialMenu.Instance);
+    }
+
+    [Fact]
     public void ALaterVisitOffersTheHotSaleOnceASessionAndTheDailyReward()
     {
         Load("Loading");

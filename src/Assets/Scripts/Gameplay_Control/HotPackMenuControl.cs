@@ -12,7 +12,6 @@ public class HotPackMenuControl : MonoBehaviour
     public void Init(int _index)
     {
         index = _index;
-        MenuControl.indexGeartry = 100;
         nameText.text = namePack[index];
         string p = IapControl.Instance.getPrice(idPack[index]);
         if (p != null)
