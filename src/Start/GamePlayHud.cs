@@ -6,6 +6,8 @@ using UnityEngine.UI;
 // and the Resources prefabs "noti" and "SaleIventoryGameplay". Blank sprites stand in for the art.
 public static class GamePlayHud
 {
+    static readonly string[] missions = { "Clear the level", "Finish with 60 s left", "Take little damage" };
+
     // Called by GamePlay.Build once GameManager is added (and Camera.main exists, read by InitUIPlayerControl.Start):
     // builds the canvas "Canvas" and sets gm.bosHp; returns the canvas. LevelUpControl sets GameManager.LevelUp
     // (a field); SaleInventoryIngame needs an IapControl in the scene.
@@ -84,7 +86,6 @@ public static class GamePlayHud
     static winUiControl BuildWin(GameObject cv)
     {
         winUiControl win = Obj("Win", cv, false).AddComponent<winUiControl>();
-        string[] missions = { "Clear the level", "Finish with 60 s left", "Take little damage" };
         win.Star = new GameObject[3];
         win.mission = new Animator[3];
         for (int i = 0; i < 3; i++)
@@ -135,7 +136,6 @@ public static class GamePlayHud
         pop.expreward = Txt("ExpReward", p);
         pop.starMission = new GameObject[3];
         pop.textMission = new Text[3];
-        string[] missions = { "Clear the level", "Finish with 60 s left", "Take little damage" };
         for (int i = 0; i < 3; i++)
         {
             pop.textMission[i] = Txt("Mission" + (i + 1), p, missions[i]);

@@ -49,7 +49,6 @@ public class SaleInventoryIngame : MonoBehaviour
     public void BuyThis()
     {
         IapControl.Instance.BuyProductID(idProduct);
-        AudioControl.Instance.OnButton(0);
     }
 
     public void showInventory(GearBase g, float count)

@@ -1,0 +1,158 @@
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+// The level scenes' HUD: a skill's cooldown on its button, pause, the win and lose screens' rewarded ads and
+// looted gear; then the level-up panel holding the end buttons, the in-game set-piece offer, the hit counter.
+public class HudTests : GameTest
+{
+    static void Play(string map)
+    {
+        Load("Loading");
+        PlayerPrefs.SetInt("ftur", 7);
+        PlayerPrefs.SetInt("firstlose", 1);
+        GameStatesControl.Instance.gameType = GameStatesControl.GameType.campaign;
+        PlayerPrefs.SetString("selectmap", map);
+        PlayerPrefs.SetString("nextscenes", "GamePlay");
+        Run("send LoadingControl OnChaneLevel", "send LoadingControl OutLoading");
+    }
+
+    static void Kill(params string[] enemies)
+    {
+        foreach (string e in enemies)
+            Run("send " + e + " hit 100000000 true false", "send " + e + " Des");
+    }
+
+    // Level 1-1 won with its first wave's gold picked up, the stars shown and the count-up done.
+    static void WinLevel1()
+    {
+        Play("mapnormal1");
+        Run("wait 4");
+        Kill("E1", "E2", "E1");
+        for (int i = 0; i < 9; i++)
+            Run("send Player100 OnTriggerEnter gold");
+        Run("wait 4");
+        Kill("E2", "E3", "E4");
+        Run("wait 4");
+        Kill("E1", "E3", "E4", "E5");
+        Run("send Player100 OutPush", "send Win ActiveStar", "wait 2");
+    }
+
+    [Fact]
+    public void DashingGreysItsButtonForItsCooldown()
+    {
+        Play("mapnormal1");
+        Run("send Player100 OutInit", "send Canvas DashBt", "send Player100 OnDash", "wait 0.25");
+        string bt = Show("Canvas/DashBt");
+        Assert.Contains("DashBt [not interactable]", bt);
+        Assert.Contains("Gray fill=0.7", bt);
+        Run("wait 0.8");
+        Assert.Equal("DashBt\n", Show("Canvas/DashBt"));
+    }
+
+    [Fact]
+    public void EscapePausesTheLevelAndEscapeAgainResumesIt()
+    {
+        Play("mapnormal1");
+        Run("wait 2", "key Escape");
+        string time = Show("Canvas/Time");
+        Run("wait 5");
+        Assert.Contains("PAUSE", Show("Canvas/Pause"));
+        Assert.Equal(GameStatesControl.GameState.pause, GameStatesControl.Instance.gameState);
+        Assert.Equal(time, Show("Canvas/Time"));
+        Run("key Escape", "wait 2");
+        Assert.Null(Host.Find("Canvas/Pause"));
+        Assert.Equal(GameStatesControl.GameState.playing, GameStatesControl.Instance.gameState);
+        Assert.NotEqual(time, Show("Canvas/Time"));
+        Run("send Player1Control hit 100000", "key Escape");
+        Assert.Null(Host.Find("Canvas/Pause"));
+    }
+
+    [Fact]
+    public void TheWinScreensRewardedAdsDoubleItsGoldAndExp()
+    {
+        WinLevel1();
+        float gold = PlayerPrefs.GetFloat("gold");
+        int levelGold = (int)GameManager.Instance.goldLevel;
+        Assert.Contains("Gold \"" + levelGold + "  (+110)\"", Show("Canvas/Win"));
+        Run("send Win showAdGold", "send Win showAdExp", "wait 1");
+        string win = Show("Canvas/Win");
+        Assert.Contains("Gold \"" + 2 * levelGold + "  (+110)\"", win);
+        Assert.Contains("Exp \"" + 2 * (int)GameManager.Instance.exp + "  (+105)\"", win);
+        Assert.DoesNotContain("X2", win);
+        Assert.Equal(gold + levelGold, PlayerPrefs.GetFloat("gold"), 3);
+    }
+
+    [Fact]
+    public void TheLoseScreenShowsTheLootedGearAndItsAdDoublesTheGold()
+    {
+        Play("mapnormal1");
+        Run("wait 4");
+        Kill("E1", "E2", "E1");
+        for (int i = 0; i < 9; i++)
+            Run("send Player100 OnTriggerEnter gold", "send Player100 OnTriggerEnter do");
+        Run("send Player1Control hit 100000", "send Player100 OutDie");
+        GearBase g = GameManager.Instance.gbase[0];
+        string lose = Show("Canvas/Lose");
+        Assert.Contains("Gear1\n    Img\n    Name \"" + CreateGearControl.Instance.ListNameWeapon[g.indexImage] + "\"", lose);
+        Assert.Contains("Gear" + (GameManager.Instance.gbase.Count + 1) + "\n    Name \"\"\n    Next", lose);
+        int levelGold = (int)GameManager.Instance.goldLevel;
+        Assert.Contains("Gold \"" + levelGold + "\"", lose);
+        Run("send Lose showAdGold");
+        Assert.Contains("Gold \"" + 2 * levelGold + "\"", Show("Canvas/Lose"));
+        Assert.Equal(GameManager.Instance.goldLevel + levelGold, PlayerPrefs.GetFloat("gold"), 3);
+    }
+
+    [Fact]
+    public void TheLevelUpPanelHoldsTheEndButtonsUntilItIsClosed()
+    {
+        WinLevel1();
+        Assert.True(GameManager.Instance.LevelUp);
+        Run("send Canvas Home Win", "send Canvas Inventory");
+        Assert.Equal("GamePlay", PlayerPrefs.GetString("nextscenes"));
+        Assert.False(MenuControl.openinventory);
+        Run("send LevelUp Close", "send Canvas Home Win");
+        Assert.Null(Host.Find("Canvas/LevelUp"));
+        Assert.Equal("Menu", PlayerPrefs.GetString("nextscenes"));
+    }
+
+    [Fact]
+    public void TheMissingSetPieceIsOfferedOnceAndOnlyAPaidPurchaseGivesIt()
+    {
+        Load("Loading");
+        GearBase w = new GearBase(), h = new GearBase();
+        h.TypeGear = 1;
+        w.indexImage = 4;
+        h.indexImage = 5;
+        AddGearControl.AddGear(w);
+        AddGearControl.AddGear(h);
+        AddGearControl.EquidWeapon(w, null);
+        AddGearControl.EquidHelmet(h, null);
+        Play("mapnormal1");
+        Run("send Player1Control hit 100000", "send Player100 OutDie", "send SaleIventoryGameplay BuyThis");
+        Assert.Contains("Offer", Show("Canvas/SaleIventoryGameplay"));
+        Assert.Empty(AddGearControl.listbody.listbody);
+        UnityPurchasing.PayForTests(true);
+        try { Run("send SaleIventoryGameplay BuyThis"); }
+        finally { UnityPurchasing.PayForTests(false); }
+        GearBase armor = Assert.Single(AddGearControl.listbody.listbody);
+        Assert.Equal(4, armor.indexImage);
+        Assert.Contains("Reward\n    Img\n    Name \"" + CreateGearControl.Instance.ListNameBody[4] + "\"\n    Count \"x1\"", Show("Canvas/SaleIventoryGameplay"));
+        Run("send SaleIventoryGameplay Close", "send Canvas RePlay Lose", "send Canvas Fight", "send LoadingControl OnChaneLevel");
+        Run("send Player1Control hit 100000", "send Player100 OutDie");
+        Assert.Null(Host.Find("SaleIventoryGameplay"));
+    }
+
+    [Fact]
+    public void SkillStrikesCountHitsUntilAPause()
+    {
+        Play("mapnormal1");
+        PoolPlayer.Instance.CreatePlayer("Skill1");
+        Run("send Skill1 CallGround 0", "send Skill1 CallGround 1", "wait 1", "send Skill1 CallGround 2");
+        Assert.Contains("Hits \"3 HIT\"", Show("Canvas/HitText"));
+        Run("wait 1.6");
+        Assert.Equal("HitText\n", Show("Canvas/HitText"));
+        Run("send Skill1 CallGround 3");
+        Assert.Contains("Hits \"1 HIT\"", Show("Canvas/HitText"));
+    }
+}
