@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using PathologicalGames;
 using UnityEngine;
 using UnityEngine.UI;
+using static Builder;
 
 // The level scenes, as their scene files held them: "GamePlay", "GamePlay 1", "GamePlay 2" (worlds 1-3),
 // "GamePlayTur" (the tutorial, game type tutorial) and "GamePlayTry" (the trial level, game type trymode).
@@ -53,7 +54,7 @@ public static class GamePlay
                 "Well done! Use your SKILLS on the next one.",
                 "Tutorial complete! Off to the menu."
             };
-            GameObject flag = Obj("MoveTur", null);
+            GameObject flag = new GameObject("MoveTur");
             flag.tag = "moveTur";
             flag.transform.position = new Vector3(5, -1.7f, 0);
             flag.AddComponent<BoxCollider>().isTrigger = true;
@@ -66,7 +67,7 @@ public static class GamePlay
             wave.listWave.Add(index % 10 == 0 ? MakeWave(40, n[0] + "," + n[2], "", boss[world]) : MakeWave(40, n[0] + "," + n[2], h[0] + "," + h[1], ""));
         }
 
-        WaveInfo info = Obj("Map", null).AddComponent<WaveInfo>();
+        WaveInfo info = new GameObject("Map").AddComponent<WaveInfo>();
         info.modeMap = mode;
         info.indexMap = index;
         info.mapName = tutorial ? "TUTORIAL" : "LEVEL " + (world + 1) + "-" + ((index - 1) % 10 + 1);
@@ -213,22 +214,5 @@ public static class GamePlay
     static float[] R(float min, float max)
     {
         return new[] { min, max };
-    }
-
-    static GameObject Obj(string name, GameObject parent)
-    {
-        GameObject o = new GameObject(name);
-        if (parent != null)
-        {
-            o.transform.SetParent(parent.transform);
-        }
-        return o;
-    }
-
-    static Text Txt(string name, GameObject parent, string text)
-    {
-        Text t = Obj(name, parent).AddComponent<Text>();
-        t.text = text;
-        return t;
     }
 }

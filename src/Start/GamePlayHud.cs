@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using static Builder;
 
 // The HUD canvas of the level scenes, as their scene file held it: InitUIPlayerControl with every object it and
 // the player read (texts, skill buttons, HP and exp bars, popups), the boss HP bar, the win and lose screens;
@@ -178,27 +179,5 @@ public static class GamePlayHud
         s.rewardName = Txt("Name", s.reward);
         s.rewardCount = Txt("Count", s.reward);
         Resources.Register("SaleIventoryGameplay", sale);
-    }
-
-    static GameObject Obj(string name, GameObject parent, bool active = true)
-    {
-        GameObject o = new GameObject(name);
-        o.transform.SetParent(parent.transform);
-        o.SetActive(active);
-        return o;
-    }
-
-    static Text Txt(string name, GameObject parent, string text = "")
-    {
-        Text t = Obj(name, parent).AddComponent<Text>();
-        t.text = text;
-        return t;
-    }
-
-    static Image Img(string name, GameObject parent, bool active = true)
-    {
-        Image img = Obj(name, parent, active).AddComponent<Image>();
-        img.sprite = Sprite.Create(name);
-        return img;
     }
 }

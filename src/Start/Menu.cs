@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using static Builder;
 
 // The "Menu" scene: the objects, components and fields that Unity's scene file would hold (home screen,
 // upgrade, skill, profile and setting panels, level choice, stamina, start-up popups, character preview),
@@ -293,28 +294,6 @@ public static class Menu
         }
         sl.popUp = popup.gameObject;
         menu.popup = popup;
-    }
-
-    static GameObject Obj(string name, Transform parent, bool active = true)
-    {
-        GameObject g = new GameObject(name);
-        g.transform.SetParent(parent);
-        g.SetActive(active);
-        return g;
-    }
-
-    static Text Txt(string name, Transform parent, string text = "")
-    {
-        Text t = Obj(name, parent).AddComponent<Text>();
-        t.text = text;
-        return t;
-    }
-
-    static Image Img(string name, Transform parent)
-    {
-        Image i = Obj(name, parent).AddComponent<Image>();
-        i.sprite = Sprite.Create(name);
-        return i;
     }
 
     static Sprite[] Sprites(string name, int count)

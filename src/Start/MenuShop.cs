@@ -1,6 +1,7 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using static Builder;
 
 // The gear and shop part of the "Menu" scene, called by Menu.Build once MenuControl and the canvas exist.
 // On MenuControl it sets: UIInventory and storePanel (only when Menu.Build left them null), sto, outOff,
@@ -209,34 +210,5 @@ public static class MenuShop
         {
             pack.t = Txt("StorePrice", pack.transform);
         }
-    }
-
-    static GameObject Obj(string name, Transform parent, bool active = true)
-    {
-        GameObject g = new GameObject(name);
-        g.transform.SetParent(parent);
-        g.SetActive(active);
-        return g;
-    }
-
-    static Text Txt(string name, Transform parent, string text = "")
-    {
-        Text t = Obj(name, parent).AddComponent<Text>();
-        t.text = text;
-        return t;
-    }
-
-    static TextMeshProUGUI Tmp(string name, Transform parent, string text = "")
-    {
-        TextMeshProUGUI t = Obj(name, parent).AddComponent<TextMeshProUGUI>();
-        t.text = text;
-        return t;
-    }
-
-    static Image Img(string name, Transform parent)
-    {
-        Image i = Obj(name, parent).AddComponent<Image>();
-        i.sprite = Sprite.Create(name);
-        return i;
     }
 }

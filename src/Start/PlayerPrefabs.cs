@@ -1,5 +1,6 @@
 using PathologicalGames;
 using UnityEngine;
+using static Builder;
 
 // The player-side prefabs and their pool, as the project's prefab files held them; used by the Menu and GamePlay
 // builders: `PlayerPrefabs.Build()` creates the pool "player" with every prefab that PoolPlayer spawns and the
@@ -19,7 +20,7 @@ public static class PlayerPrefabs
         Add(pool, Prefab.New("helmet100"));
 
         GameObject clone = Prefab.New("Player_Clone100");
-        ClonePlayerControl c = Child("Model", clone).AddComponent<ClonePlayerControl>();
+        ClonePlayerControl c = Obj("Model", clone).AddComponent<ClonePlayerControl>();
         c.anim = c.gameObject.AddComponent<Animator>();
         c.timeLive = 0.3f;
         Add(pool, clone);
@@ -34,7 +35,7 @@ public static class PlayerPrefabs
         s1.ListSword = new Transform[5];
         for (int i = 0; i < s1.ListSword.Length; i++)
         {
-            s1.ListSword[i] = Child("Sword" + i, skill1).transform;
+            s1.ListSword[i] = Obj("Sword" + i, skill1).transform;
             s1.ListSword[i].localPosition = new Vector3(1.5f * i + 1, 0, 0);
         }
         Add(pool, skill1);
@@ -67,14 +68,14 @@ public static class PlayerPrefabs
         p.anim = g.AddComponent<Animator>();
         p.rbody = g.AddComponent<Rigidbody>();
         g.AddComponent<BoxCollider>().center = new Vector3(0, 1, 0);
-        p.rootPos = Child("Root", g).transform;
-        p.center = Child("Center", g).transform;
+        p.rootPos = Obj("Root", g).transform;
+        p.center = Obj("Center", g).transform;
         p.center.localPosition = new Vector3(0, 1, 0);
-        p.headPos = Child("Head", p.center.gameObject).transform;
+        p.headPos = Obj("Head", p.center.gameObject).transform;
         p.headPos.localPosition = new Vector3(0, 0.8f, 0);
-        p.Hand = Child("Hand", p.center.gameObject).transform;
-        p.HandR = Child("HandR", p.center.gameObject).transform;
-        p.Sword = Child("Sword", p.HandR.gameObject).transform;
+        p.Hand = Obj("Hand", p.center.gameObject).transform;
+        p.HandR = Obj("HandR", p.center.gameObject).transform;
+        p.Sword = Obj("Sword", p.HandR.gameObject).transform;
 
         p.speed = 6;
         p.highJump = 14;
@@ -110,12 +111,5 @@ public static class PlayerPrefabs
     static void Add(SpawnPool pool, GameObject prefab)
     {
         pool.prefabs.Add(prefab.name, prefab.transform);
-    }
-
-    static GameObject Child(string name, GameObject parent)
-    {
-        GameObject o = new GameObject(name);
-        o.transform.SetParent(parent.transform);
-        return o;
     }
 }

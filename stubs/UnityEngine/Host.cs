@@ -151,6 +151,7 @@ namespace UnityEngine
             if (g == null) throw new ArgumentException($"no active object {s}");
             if (t == typeof(GameObject)) return g;
             if (t == typeof(Transform)) return g.transform;
+            if (t == typeof(Collision)) return new Collision { gameObject = g };
             return g.GetComponent(t) ?? throw new ArgumentException($"{s} has no {t.Name}");
         }
 

@@ -6,24 +6,6 @@ using Xunit;
 // trial level; then the exp curve and E4's jump speed.
 public class GamePlayTests : GameTest
 {
-    // Starts a level as the level popup's Play does: selectmap and nextscenes set, then the loading events.
-    static void Play(string map, string scene = "GamePlay")
-    {
-        Load("Loading");
-        PlayerPrefs.SetInt("ftur", 7);
-        GameStatesControl.Instance.gameType = GameStatesControl.GameType.campaign;
-        PlayerPrefs.SetString("selectmap", map);
-        PlayerPrefs.SetString("nextscenes", scene);
-        Run("send LoadingControl OnChaneLevel", "send LoadingControl OutLoading");
-    }
-
-    // A killing blow, then the death clip's event that despawns the enemy.
-    static void Kill(params string[] enemies)
-    {
-        foreach (string e in enemies)
-            Run("send " + e + " hit 100000000 true false", "send " + e + " Des");
-    }
-
     // The three waves of level 1-1 cleared, then the victory clip's event.
     static void WinLevel1()
     {

@@ -27,6 +27,25 @@ public abstract class GameTest : IDisposable
         return Load("Loading");
     }
 
+    // Starts a level as the level popup's Play does: selectmap and nextscenes set, then the loading events.
+    protected static void Play(string map, string scene = "GamePlay")
+    {
+        Load("Loading");
+        PlayerPrefs.SetInt("ftur", 7);
+        PlayerPrefs.SetInt("firstlose", 1);
+        GameStatesControl.Instance.gameType = GameStatesControl.GameType.campaign;
+        PlayerPrefs.SetString("selectmap", map);
+        PlayerPrefs.SetString("nextscenes", scene);
+        Run("send LoadingControl OnChaneLevel", "send LoadingControl OutLoading");
+    }
+
+    // A killing blow, then the death clip's event that despawns the enemy.
+    protected static void Kill(params string[] enemies)
+    {
+        foreach (string e in enemies)
+            Run("send " + e + " hit 100000000 true false", "send " + e + " Des");
+    }
+
     protected static string Run(params string[] lines) => Capture(() => { foreach (string l in lines) Host.Execute(l); });
 
     protected static string Show(string target = null) => Host.Show(target);

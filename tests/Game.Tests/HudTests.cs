@@ -6,23 +6,6 @@ using Xunit;
 // looted gear; then the level-up panel holding the end buttons, the in-game set-piece offer, the hit counter.
 public class HudTests : GameTest
 {
-    static void Play(string map)
-    {
-        Load("Loading");
-        PlayerPrefs.SetInt("ftur", 7);
-        PlayerPrefs.SetInt("firstlose", 1);
-        GameStatesControl.Instance.gameType = GameStatesControl.GameType.campaign;
-        PlayerPrefs.SetString("selectmap", map);
-        PlayerPrefs.SetString("nextscenes", "GamePlay");
-        Run("send LoadingControl OnChaneLevel", "send LoadingControl OutLoading");
-    }
-
-    static void Kill(params string[] enemies)
-    {
-        foreach (string e in enemies)
-            Run("send " + e + " hit 100000000 true false", "send " + e + " Des");
-    }
-
     // Level 1-1 won with its first wave's gold picked up, the stars shown and the count-up done.
     static void WinLevel1()
     {
@@ -39,15 +22,16 @@ public class HudTests : GameTest
     }
 
     [Fact]
-    public void DashingGreysItsButtonForItsCooldown()
+    public void UsingASkillGreysItsButtonForItsCooldown()
     {
         Play("mapnormal1");
-        Run("send Player100 OutInit", "send Canvas DashBt", "send Player100 OnDash", "wait 0.25");
-        string bt = Show("Canvas/DashBt");
-        Assert.Contains("DashBt [not interactable]", bt);
-        Assert.Contains("Gray fill=0.7", bt);
-        Run("wait 0.8");
-        Assert.Equal("DashBt\n", Show("Canvas/DashBt"));
+        Run("send Player100 OutInit", "send Player100 OnCollisionEnter Ground", "send Canvas OnSkill1", "wait 3");
+        string bt = Show("Canvas/Skill1Bt");
+        Assert.Contains("Skill1Bt [not interactable]", bt);
+        Assert.Contains("Gray fill=0.9", bt);
+        Assert.Equal("Skill1", PlayerControl.Instance.anim.state);
+        Run("send Player100 OutSkill", "wait 27.5");
+        Assert.DoesNotContain("not interactable", Show("Canvas/Skill1Bt"));
     }
 
     [Fact]
