@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// The level scenes' HUD: a skill's cooldown on its button, pause, the win and lose screens' rewarded ads and
+// The level scenes' HUD: the controls, a skill's cooldown on its button, pause, the win and lose screens' rewarded ads and
 // looted gear; then the level-up panel holding the end buttons, the in-game set-piece offer, the hit counter.
 public class HudTests : GameTest
 {
@@ -32,6 +32,20 @@ public class HudTests : GameTest
         Assert.Equal("Skill1", PlayerControl.Instance.anim.state);
         Run("send Player100 OutSkill", "wait 27.5");
         Assert.DoesNotContain("not interactable", Show("Canvas/Skill1Bt"));
+    }
+
+    [Fact]
+    public void TheControlsMoveJumpAndAttack()
+    {
+        Play("mapnormal1");
+        Run("send Player100 OutInit", "send Player100 OnCollisionEnter Ground", "send Canvas OnRightBt", "wait 0.2");
+        Assert.Equal("Run", PlayerControl.Instance.anim.state);
+        Run("send Canvas OutRightBt", "wait 0.2");
+        Assert.Equal("Idle", PlayerControl.Instance.anim.state);
+        Run("send Canvas OnAttackBt", "wait 0.1");
+        Assert.Equal("Attack1", PlayerControl.Instance.anim.state);
+        Run("send Canvas OutAttack", "send Player100 OutAttack1", "send Canvas JumpBt", "wait 0.1");
+        Assert.Equal("Idle_Jump", PlayerControl.Instance.anim.state);
     }
 
     [Fact]
