@@ -49,8 +49,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Transform transform => gameObject.transform;
-        public Collider collider => gameObject.GetComponent<Collider>();
     }
 
     public struct RaycastHit { public Vector3 point; public float distance; }
@@ -97,7 +95,6 @@ namespace UnityEngine
         public void SetPropertyBlock(MaterialPropertyBlock block) { }
     }
     public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; }
-    public class MeshRenderer : Renderer { }
 
     public class MaterialPropertyBlock
     {

@@ -17,8 +17,7 @@ namespace UnityEngine
         public static float smoothDeltaTime => deltaTime;
         public static float unscaledTime { get; internal set; }
         public static float timeSinceLevelLoad { get; internal set; }
-        public static int frameCount { get; internal set; }
-        internal static void Reset() { timeScale = 1; time = deltaTime = unscaledTime = timeSinceLevelLoad = 0; frameCount = 0; }
+        internal static void Reset() { timeScale = 1; time = deltaTime = unscaledTime = timeSinceLevelLoad = 0; }
     }
 
     /// <summary>A dictionary saved to the file named by PLAYERPREFS (else playerprefs.txt) on every Set.</summary>
@@ -60,7 +59,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0) => Prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
-        public static void Save() { }
         /// <summary>Clears every key and re-reads the file named by PLAYERPREFS at next use (tests).</summary>
         public static void DeleteAll()
         {
@@ -82,7 +80,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogError(object message) => Console.WriteLine(message);
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 
@@ -103,7 +100,7 @@ namespace UnityEngine
     /// <summary>Keys pressed by the host's `key` command: down (and held) for one frame, up the frame after.</summary>
     public static class Input
     {
-        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), released = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         public static Vector3 mousePosition => new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
         public static bool GetKey(KeyCode k) => down.Contains(k);

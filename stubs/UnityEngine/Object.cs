@@ -31,14 +31,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) => Cloner.Clone(original, null);
         public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object o = Cloner.Clone(original, null);
-            Transform t = o is GameObject g ? g.transform : ((Component)o).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return o;
-        }
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent);
 
@@ -118,7 +110,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c));
-        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             foreach (GameObject g in transform.Tree(includeInactive).Select(t => t.gameObject))
@@ -128,7 +119,6 @@ namespace UnityEngine
         }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             transform.Tree(includeInactive).SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
-        public bool CompareTag(string t) => tag == t;
 
         internal void DestroyTree()
         {
@@ -153,13 +143,11 @@ namespace UnityEngine
         public string tag { get => owner.tag; set => owner.tag = value; }
         public T GetComponent<T>() => owner.GetComponent<T>();
         public Component GetComponent(Type type) => owner.GetComponent(type);
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
-        public bool CompareTag(string t) => owner.tag == t;
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform parentT;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -184,7 +172,6 @@ namespace UnityEngine
         public Transform root => parentT is null ? this : parentT.root;
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
         internal IEnumerable<Transform> Tree(bool includeInactive)
         {
             if (!includeInactive && !gameObject.activeInHierarchy && !gameObject.IsAsset) yield break;
@@ -248,14 +235,11 @@ namespace UnityEngine
     {
         public void Invoke(string methodName, float time) => Runtime.invokes.Add(new Runtime.Pending(this, methodName, Time.time + time));
         public void CancelInvoke() => Runtime.invokes.RemoveAll(p => ReferenceEquals(p.owner, this));
-        public void CancelInvoke(string methodName) => Runtime.invokes.RemoveAll(p => ReferenceEquals(p.owner, this) && p.method == methodName);
         public Coroutine StartCoroutine(IEnumerator routine) => Runtime.StartCoroutine(this, routine, null);
         public Coroutine StartCoroutine(string methodName) =>
             Runtime.StartCoroutine(this, (IEnumerator)Runtime.Call(this, methodName), methodName);
         public void StopCoroutine(string methodName) => Runtime.coroutines.RemoveAll(c => ReferenceEquals(c.owner, this) && c.name == methodName);
-        public void StopCoroutine(Coroutine routine) => Runtime.coroutines.Remove(routine);
         public void StopAllCoroutines() => Runtime.coroutines.RemoveAll(c => ReferenceEquals(c.owner, this));
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class ScriptableObject : Object
@@ -340,7 +324,7 @@ namespace UnityEngine
             for (Type t = src.GetType(); t != null && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly && f.FieldType.IsGenericType) continue;
+                    if (f.IsNotSerialized) continue;
                     if (t.Assembly != engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     f.SetValue(dst, Remap(f.GetValue(src), map));
                 }

@@ -184,7 +184,6 @@ namespace UnityEngine
             Time.time += dt;
             Time.timeSinceLevelLoad += dt;
             Time.unscaledTime += 1 / 60f;
-            Time.frameCount++;
             foreach (Behaviour b in behaviours.ToList())
                 if (!b.started && b.awoken && b.isActiveAndEnabled) { b.started = true; Send(b, "Start"); }
             foreach (Behaviour b in behaviours.ToList())
