@@ -196,6 +196,8 @@ public class GamePlayTests : GameTest
         Assert.Equal("Menu", PlayerPrefs.GetString("nextscenes"));
         Assert.Equal(GameStatesControl.GameType.campaign, GameStatesControl.Instance.gameType);
         Assert.Contains("TIP", Show("Loading"));
+        Run("send LoadingControl OnChaneLevel");
+        Assert.NotNull(TutorialMenu.Instance);
     }
 
     [Fact]
@@ -209,16 +211,18 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void TheTrialLevelBringsItsWaveAgainAsEnemiesDie()
+    public void TheTrialLevelFromTheMenuBringsItsWaveAgainAsEnemiesDieAndHomeLeavesIt()
     {
         Load("Loading");
-        GameStatesControl.Instance.gameType = GameStatesControl.GameType.trymode;
-        PlayerPrefs.SetString("nextscenes", "GamePlayTry");
+        Restart();
+        Run("send LoadingControl OnChaneLevel", "send LoadingControl OutLoading", "send MenuControl Tryopen");
         Run("send LoadingControl OnChaneLevel", "send LoadingControl OutLoading", "wait 4");
         Kill("E1");
         Run("wait 4");
         Assert.Equal(5, PoolManager.Pools["enemy"].GetComponentsInChildren<EnemyBase>().Length);
         Assert.Equal("", Host.Find("Canvas/Time").GetComponent<UnityEngine.UI.Text>().text);
+        Run("send Player1Control hit 100000", "send Player100 OutDie", "send InitUIPlayerControl Home Lose", "send LoadingControl OnChaneLevel");
+        Assert.NotNull(MenuControl.Instance);
     }
 
     [Fact]

@@ -37,6 +37,15 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void TheEndlessButtonOnlyShowsItsNotice()
+    {
+        StartMenu();
+        Run("send MenuControl EndLessMode");
+        Assert.Equal("Endless mode is coming soon!", TextOf("Canvas/Popups/Notice/Message"));
+        Assert.Equal("Menu", PlayerPrefs.GetString("nextscenes"));
+    }
+
+    [Fact]
     public void TheInventoryTutorialShowsAtItsStageOnly()
     {
         Load("Loading");
