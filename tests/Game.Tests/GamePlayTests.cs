@@ -6,15 +6,21 @@ using Xunit;
 // trial level; then the exp curve and E4's jump speed.
 public class GamePlayTests : GameTest
 {
-    // The three waves of level 1-1 cleared, then the victory clip's event.
-    static void WinLevel1()
+    // The map's first two waves cleared, up to the start of its last.
+    static void ClearTwoWaves(string map)
     {
-        Play("mapnormal1");
+        Play(map);
         Run("wait 4");
         Kill("E1", "E2", "E1");
         Run("wait 4");
         Kill("E2", "E3", "E4");
         Run("wait 4");
+    }
+
+    // The three waves of level 1-1 cleared, then the victory clip's event.
+    static void WinLevel1()
+    {
+        ClearTwoWaves("mapnormal1");
         Kill("E1", "E3", "E4", "E5");
         Run("send Player100 OutPush");
     }
@@ -160,12 +166,7 @@ public class GamePlayTests : GameTest
     [Fact]
     public void ABossStopsTimeUntilItsIntroAndItsBarFallsAsItIsHit()
     {
-        Play("mapnormal10");
-        Run("wait 4");
-        Kill("E1", "E2", "E1");
-        Run("wait 4");
-        Kill("E2", "E3", "E4");
-        Run("wait 4");
+        ClearTwoWaves("mapnormal10");
         Assert.Equal(0f, Time.timeScale);
         Run("send UIBossnimator des");
         Assert.Equal(1f, Time.timeScale);
@@ -182,7 +183,7 @@ public class GamePlayTests : GameTest
     public void TheTutorialAdvancesThroughTheFlagAndTwoWavesThenGoesToTheMenu()
     {
         Load("Loading");
-        Run("send LoadingControl OnChaneLevel", "send LoadingControl OutLoading");
+        LoadNext();
         Assert.Contains("walk to the flag", Show("Canvas/Tutorial"));
         Assert.Equal(GameStatesControl.GameState.tuTut, GameStatesControl.Instance.gameState);
         Run("send Player100 OnTriggerEnter MoveTur", "wait 1");
@@ -204,7 +205,8 @@ public class GamePlayTests : GameTest
     public void DyingInTheTutorialGoesToTheMenu()
     {
         Load("Loading");
-        Run("send LoadingControl OnChaneLevel", "send LoadingControl OutLoading", "send Player100 OnTriggerEnter MoveTur");
+        LoadNext();
+        Run("send Player100 OnTriggerEnter MoveTur");
         Run("send Player1Control hit 100000", "send Player100 OutDie");
         Assert.Null(Host.Find("Canvas/Lose"));
         Assert.Equal("Menu", PlayerPrefs.GetString("nextscenes"));
@@ -213,10 +215,10 @@ public class GamePlayTests : GameTest
     [Fact]
     public void TheTrialLevelFromTheMenuBringsItsWaveAgainAsEnemiesDieAndHomeLeavesIt()
     {
-        Load("Loading");
-        Restart();
-        Run("send LoadingControl OnChaneLevel", "send LoadingControl OutLoading", "send MenuControl Tryopen");
-        Run("send LoadingControl OnChaneLevel", "send LoadingControl OutLoading", "wait 4");
+        StartMenu();
+        Run("send MenuControl Tryopen");
+        LoadNext();
+        Run("wait 4");
         Kill("E1");
         Run("wait 4");
         Assert.Equal(5, PoolManager.Pools["enemy"].GetComponentsInChildren<EnemyBase>().Length);

@@ -27,6 +27,23 @@ public abstract class GameTest : IDisposable
         return Load("Loading");
     }
 
+    // The loading screen's two clip events: the next scene loads, then the screen hides.
+    protected static void LoadNext() => Run("send LoadingControl OnChaneLevel", "send LoadingControl OutLoading");
+
+    // A second start, then the menu it asks for.
+    protected static void StartMenu()
+    {
+        Load("Loading");
+        Restart();
+        EnterMenu();
+    }
+
+    protected static void EnterMenu()
+    {
+        LoadNext();
+        Run("wait 0.2");
+    }
+
     // Starts a level as the level popup's Play does: selectmap and nextscenes set, then the loading events.
     protected static void Play(string map, string scene = "GamePlay")
     {
@@ -36,7 +53,7 @@ public abstract class GameTest : IDisposable
         GameStatesControl.Instance.gameType = GameStatesControl.GameType.campaign;
         PlayerPrefs.SetString("selectmap", map);
         PlayerPrefs.SetString("nextscenes", scene);
-        Run("send LoadingControl OnChaneLevel", "send LoadingControl OutLoading");
+        LoadNext();
     }
 
     // A killing blow, then the death clip's event that despawns the enemy.

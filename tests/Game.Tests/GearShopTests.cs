@@ -18,7 +18,7 @@ public class GearShopTests : GameTest
         PlayerPrefs.SetFloat("gem", gem);
         PlayerPrefs.SetString("listweapon", "{\"listweapon\":" + JsonSerializer.Serialize(weapons, new JsonSerializerOptions { IncludeFields = true }) + "}");
         PlayerPrefs.SetString("nextscenes", "Menu");
-        Run("send LoadingControl OnChaneLevel", "send LoadingControl OutLoading");
+        LoadNext();
     }
 
     static GearBase Weapon(int img, float value, bool equipped = false, bool locked = false)
@@ -76,7 +76,8 @@ public class GearShopTests : GameTest
 
         Restart();
         PlayerPrefs.SetString("nextscenes", "Menu");
-        Run("send LoadingControl OnChaneLevel", "send LoadingControl OutLoading", "send Canvas InventoryBt true");
+        LoadNext();
+        Run("send Canvas InventoryBt true");
         Assert.Equal(atk + 20, Shown("Stats", "Atk"));
         GearBase saved = JsonSerializer.Deserialize<ListWeapon>(PlayerPrefs.GetString("listweapon"), new JsonSerializerOptions { IncludeFields = true }).listweapon[0];
         Assert.True(saved.isSelect && saved.OriValue == 20);

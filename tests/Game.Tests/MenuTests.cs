@@ -7,15 +7,6 @@ using Xunit;
 // The menu's jobs, started as the program starts them: the Loading scene, then "Menu" on a second start.
 public class MenuTests : GameTest
 {
-    static void StartMenu()
-    {
-        Load("Loading");
-        Restart();
-        EnterMenu();
-    }
-
-    static void EnterMenu() => Run("send LoadingControl OnChaneLevel", "send LoadingControl OutLoading", "wait 0.2");
-
     static MenuControl Menu => MenuControl.Instance;
 
     static string TextOf(string target) => Host.Find(target).GetComponent<Text>().text;
@@ -24,7 +15,8 @@ public class MenuTests : GameTest
     public void FirstMenuVisitShowsTheTutorialAndGives100Gold()
     {
         Load("Loading");
-        Run("send LoadingControl OnChaneLevel", "send LoadingControl OutLoading", "send InitUIPlayerControl Home Tutorial");
+        LoadNext();
+        Run("send InitUIPlayerControl Home Tutorial");
         EnterMenu();
         Assert.NotNull(TutorialMenu.Instance);
         Assert.Equal(100f, PlayerPrefs.GetFloat("gold"));
