@@ -197,8 +197,8 @@ public class GamePlayTests : GameTest
         Assert.Equal("Menu", PlayerPrefs.GetString("nextscenes"));
         Assert.Equal(GameStatesControl.GameType.campaign, GameStatesControl.Instance.gameType);
         Assert.Contains("TIP", Show("Loading"));
-        Run("send LoadingControl OnChaneLevel");
-        Assert.NotNull(TutorialMenu.Instance);
+        EnterMenu();
+        Assert.Contains("Welcome, hero!", Show("Top/tutorial"));
     }
 
     [Fact]
@@ -213,18 +213,24 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void TheTrialLevelFromTheMenuBringsItsWaveAgainAsEnemiesDieAndHomeLeavesIt()
+    public void TryingAHotSaleSetArmsItsWeaponInTheTrialLevelThenTheMenuOffersTheSetOnce()
     {
         StartMenu();
-        Run("send MenuControl Tryopen");
+        Run("send Canvas ShowInven", "send HotSaleMenu Init 1", "send HotSaleMenu Try");
         LoadNext();
-        Run("wait 4");
+        Run("wait 4", "send Player100 CreateSlashAttck Slash1");
+        Assert.NotNull(Host.Find("Player100/Slash1-5"));
         Kill("E1");
         Run("wait 4");
         Assert.Equal(5, PoolManager.Pools["enemy"].GetComponentsInChildren<EnemyBase>().Length);
         Assert.Equal("", Host.Find("Canvas/Time").GetComponent<UnityEngine.UI.Text>().text);
-        Run("send Player1Control hit 100000", "send Player100 OutDie", "send InitUIPlayerControl Home Lose", "send LoadingControl OnChaneLevel");
-        Assert.NotNull(MenuControl.Instance);
+        Run("key Escape", "send InitUIPlayerControl Home Pause");
+        EnterMenu();
+        Assert.Contains("\"Purple Set\"", Show("Top/HotSaleMenu"));
+        Assert.False(PlayerPrefs.HasKey("listweapon"));
+        Restart();
+        EnterMenu();
+        Assert.Null(Host.Find("HotSaleMenu"));
     }
 
     [Fact]

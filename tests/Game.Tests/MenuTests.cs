@@ -18,7 +18,7 @@ public class MenuTests : GameTest
         LoadNext();
         Run("send InitUIPlayerControl Home Tutorial");
         EnterMenu();
-        Assert.NotNull(TutorialMenu.Instance);
+        Assert.Contains("Welcome, hero!", Show("Top/tutorial"));
         Assert.Equal(100f, PlayerPrefs.GetFloat("gold"));
         Assert.Equal("100", TextOf("GoldText"));
         Assert.Equal(1, PlayerPrefs.GetInt("ftur"));

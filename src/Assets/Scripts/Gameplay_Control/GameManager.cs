@@ -32,6 +32,8 @@ public class GameManager : MonoBehaviour
     {
         Transform player = PoolPlayer.Instance.CreatePlayer("Player" + PlayerPrefs.GetInt("indexbody"));
         player.parent = null;
+        if (GameStatesControl.Instance.gameType == GameStatesControl.GameType.trymode && MenuControl.indexGeartry != 100)
+            player.GetComponent<PlayerControl>().wp = CreateGearControl.Instance.CreateGear(new[] { 11, 14, 13, 12 }[MenuControl.indexGeartry], 0, 101);
         player.GetComponent<PlayerControl>().Init(PlayerPrefs.GetInt("indexweapon"), PlayerPrefs.GetInt("indexhelmet"), posPlayer.position);
     }
 

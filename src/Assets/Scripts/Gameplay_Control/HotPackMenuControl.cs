@@ -28,6 +28,12 @@ public class HotPackMenuControl : MonoBehaviour
         Close();
     }
 
+    public void Try()
+    {
+        MenuControl.indexGeartry = index;
+        MenuControl.Instance.Tryopen();
+    }
+
     public void Close()
     {
         Destroy(gameObject);

@@ -176,6 +176,7 @@ public class MenuControl : MonoBehaviour
             {
                 GameObject g = Instantiate(Resources.Load("HotSaleMenu") as GameObject, Cv3);
                 g.GetComponent<HotPackMenuControl>().Init(indexGeartry);
+                indexGeartry = 100;
             }
             else if (openUpgrade)
             {
