@@ -31,7 +31,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool isTrigger;
-        public bool enabled = true;
         internal virtual bool Inside(Vector3 center, Vector3 halfExtents) =>
             System.Math.Abs(transform.position.x - center.x) <= halfExtents.x && System.Math.Abs(transform.position.y - center.y) <= halfExtents.y
             && System.Math.Abs(transform.position.z - center.z) <= halfExtents.z;
@@ -41,10 +40,7 @@ namespace UnityEngine
         public Vector3 center;
         public Vector3 size = Vector3.one;
     }
-    public class SphereCollider : Collider
-    {
-        public float radius = 0.5f;
-    }
+    public class SphereCollider : Collider { }
 
     public class Collision
     {
@@ -59,7 +55,7 @@ namespace UnityEngine
     public static class Physics
     {
         static IEnumerable<Collider> All(int mask) => Runtime.roots.ToList().SelectMany(r => r.GetComponentsInChildren<Collider>())
-            .Where(c => c.enabled && (mask & (1 << c.gameObject.layer)) != 0);
+            .Where(c => (mask & (1 << c.gameObject.layer)) != 0);
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) =>
             All(layerMask).Where(c => Vector3.Distance(c.transform.position, position) <= radius).ToArray();
         public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask) =>
@@ -90,7 +86,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public bool isVisible => true;
         public void SetPropertyBlock(MaterialPropertyBlock block) { }
     }
@@ -112,9 +107,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying;
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     /// <summary>A blank placeholder: the game's art is not in the repository.</summary>

@@ -3,10 +3,10 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using TMPro;
 using UnityEngine.UI;
 
 namespace UnityEngine
@@ -15,12 +15,11 @@ namespace UnityEngine
     {
         internal static bool quit;
 
-        public static void Run(string firstScene) => Run(firstScene, Console.In);
-        public static void Run(string firstScene, TextReader input)
+        public static void Run(string firstScene)
         {
             Load(firstScene);
             string line;
-            while (!quit && (line = input.ReadLine()) != null) Execute(line);
+            while (!quit && (line = Console.In.ReadLine()) != null) Execute(line);
         }
 
         /// <summary>Destroys every object and resets time and input; registered scenes and resources stay.</summary>
@@ -174,13 +173,11 @@ namespace UnityEngine
                 switch (c)
                 {
                     case Text x: sb.Append(" \"").Append(x.text).Append('"'); break;
+                    case TextMeshProUGUI x: sb.Append(" \"").Append(x.text).Append('"'); break;
                     case Image x when x.fillAmount != 1: sb.Append(" fill=").Append(x.fillAmount.ToString("0.##", CultureInfo.InvariantCulture)); break;
                     case Slider x: sb.Append(" value=").Append(x.value.ToString("0.##", CultureInfo.InvariantCulture)); break;
                     case Toggle x: sb.Append(" isOn=").Append(x.isOn); break;
                     case Button x when !x.interactable: sb.Append(" [not interactable]"); break;
-                    default:
-                        if (c.GetType().Name == "TextMeshProUGUI") sb.Append(" \"").Append(c.GetType().GetField("text")?.GetValue(c) ?? c.GetType().GetProperty("text")?.GetValue(c)).Append('"');
-                        break;
                 }
             }
             sb.Append('\n');

@@ -29,9 +29,6 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent);
-        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent);
 
         public static void Destroy(Object o)
@@ -69,7 +66,6 @@ namespace UnityEngine
         public Transform transform { get; }
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -140,9 +136,7 @@ namespace UnityEngine
         public GameObject gameObject => owner;
         public Transform transform => owner.transform;
         public override string name { get => owner.name; set => owner.name = value; }
-        public string tag { get => owner.tag; set => owner.tag = value; }
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
     }
@@ -216,19 +210,8 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         [NonSerialized] internal bool awoken, started;
-        bool enabledFlag = true;
-        public bool enabled
-        {
-            get => enabledFlag;
-            set
-            {
-                if (enabledFlag == value) return;
-                bool was = isActiveAndEnabled;
-                enabledFlag = value;
-                if (awoken && was != isActiveAndEnabled) Runtime.Send(this, value ? "OnEnable" : "OnDisable");
-            }
-        }
-        public bool isActiveAndEnabled => enabledFlag && !destroyed && gameObject.activeInHierarchy;
+        public bool enabled { get; } = true;
+        public bool isActiveAndEnabled => enabled && !destroyed && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -270,14 +253,7 @@ namespace UnityEngine
         internal static Object Clone(Object original, Transform parent)
         {
             if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
-            if (original is ScriptableObject so)
-            {
-                var copy = (ScriptableObject)Activator.CreateInstance(so.GetType(), true);
-                CopyFields(so, copy, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
-                copy.name = so.name;
-                return copy;
-            }
-            GameObject src = original is Component oc ? oc.gameObject : (GameObject)original;
+            GameObject src = (GameObject)original;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var pairs = new List<(Component, Component)>();
             bool defer = Runtime.building;
@@ -287,7 +263,7 @@ namespace UnityEngine
             dst.transform.SetParent(parent, false);
             Runtime.building = defer;
             foreach (var (s, d) in pairs) Runtime.ComponentAdded(d);
-            return original is Component ? (Object)map[original] : dst;
+            return dst;
         }
 
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map, List<(Component, Component)> pairs)
