@@ -91,7 +91,7 @@ namespace UnityEngine.Purchasing
         static bool paid;
 
         // For tests only: makes the following purchases paid (true) or unpaid again (false).
-        public static void PayForTests(bool pay) { paid = pay; }
+        internal static void PayForTests(bool pay) { paid = pay; }
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
@@ -115,8 +115,8 @@ namespace UnityEngine.Purchasing
 
             public T GetExtension<T>() { return (T)(object)this; }
 
-            // Nothing was bought from a store here, so there is nothing to restore.
-            public void RestoreTransactions(Action<bool> callback) { callback(true); }
+            // Nothing was bought from a store here, so nothing is restored.
+            public void RestoreTransactions(Action<bool> callback) { callback(false); }
         }
     }
 }

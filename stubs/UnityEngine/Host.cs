@@ -101,22 +101,30 @@ namespace UnityEngine
             for (; t != null && t != typeof(MonoBehaviour); t = t.BaseType) yield return t.Name;
         }
 
+        // What only a paid purchase hands over (IapControl.ProcessPurchase): no tap or event reaches it, nor the setters
+        // of the game's own properties (MenuControl.Gold, Gem...); the engine's, such as a slider's value, stay settable.
+        static readonly string[] paidOnly = { "MenuControl.EndIapVip1", "MenuControl.EndIapVip2", "MenuControl.EndIapVip3",
+            "MenuControl.EndSaleGem1", "StaminaControl.changeStamina" };
+
+        static bool PaidOnly(MethodInfo m) => paidOnly.Contains(m.DeclaringType.Name + "." + m.Name)
+            || m.IsSpecialName && m.Name.StartsWith("set_") && m.DeclaringType.Assembly != typeof(Host).Assembly;
+
         static void Send(string target, string method, string[] args)
         {
             GameObject g = Find(target);
             if (g == null) { Console.WriteLine($"send: no active object {target}"); return; }
-            bool called = false;
-            foreach (Component c in g.components.ToList())
+            var calls = g.components.ToList().Select(c => (target: (object)c, m: Method(c.GetType(), method, args.Length))).Where(p => p.m != null).ToList();
+            // as a button's click does, SetActive reaches the object itself when none of its components has it
+            if (calls.Count == 0 && method == "SetActive" && args.Length == 1) calls.Add((g, typeof(GameObject).GetMethod("SetActive")));
+            if (calls.Count == 0) { Console.WriteLine($"send: {target} has no method {method} taking {args.Length} argument(s)"); return; }
+            if (calls.Any(p => PaidOnly(p.m))) { Console.WriteLine($"send: {target} {method} is given only by a paid purchase"); return; }
+            foreach (var (t, m) in calls)
             {
-                MethodInfo m = Method(c.GetType(), method, args.Length);
-                if (m == null) continue;
-                called = true;
                 object[] values;
                 try { values = Convert(m.GetParameters(), args); }
                 catch (Exception e) { Console.WriteLine($"send: {e.Message}"); return; }
-                Runtime.Call(c, m, values);
+                Runtime.Call(t, m, values);
             }
-            if (!called) Console.WriteLine($"send: {target} has no method {method} taking {args.Length} argument(s)");
         }
 
         static MethodInfo Method(Type type, string name, int count)

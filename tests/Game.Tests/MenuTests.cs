@@ -11,6 +11,16 @@ public class MenuTests : GameTest
 
     static string TextOf(string target) => Host.Find(target).GetComponent<Text>().text;
 
+    // A saved game whose stamina was last counted now, then the menu.
+    static void StartMenuWithStamina(float stamina)
+    {
+        Load("Loading");
+        PlayerPrefs.SetFloat("stamina", stamina);
+        PlayerPrefs.SetString("TimeStamina", DateTime.UtcNow.ToString());
+        Restart();
+        EnterMenu();
+    }
+
     [Fact]
     public void FirstMenuVisitShowsTheTutorialAndGives100Gold()
     {
@@ -96,11 +106,24 @@ public class MenuTests : GameTest
         EnterMenu();
         Assert.True(Menu.ratenow.activeSelf);
         Assert.Equal(5, PlayerPrefs.GetInt("countrate"));
+        Run("send RateNow SetActive false");
+        Assert.False(Menu.ratenow.activeSelf);
         Assert.Contains("play.google.com", Run("send MenuControl Rate"));
         Assert.Equal(1, PlayerPrefs.GetInt("rate"));
         Restart();
         EnterMenu();
         Assert.False(Menu.ratenow.activeSelf);
+    }
+
+    [Fact]
+    public void WhatOnlyAPaidPurchaseGivesIsRefusedToTapsAndEvents()
+    {
+        StartMenu();
+        string output = Run("send Canvas EndIapVip3", "send Canvas set_Gem 99999", "send Stamina changeStamina 600 true");
+        Assert.Equal(3, output.Split("is given only by a paid purchase").Length - 1);
+        Assert.Equal(0, PlayerPrefs.GetInt("currentvip"));
+        Assert.Equal(0f, PlayerPrefs.GetFloat("gem"));
+        Assert.Equal(150f, PlayerPrefs.GetFloat("stamina"));
     }
 
     [Fact]
@@ -291,8 +314,7 @@ public class MenuTests : GameTest
     [Fact]
     public void PlayWithTooLittleStaminaOpensTheOutOfStaminaPopup()
     {
-        StartMenu();
-        StaminaControl.Instance.changeStamina(-145);
+        StartMenuWithStamina(5);
         Run("send MenuControl Campain false", "send Level1 ClickMe", "send SelectLevelControl Play true");
         Assert.Equal(5f, PlayerPrefs.GetFloat("stamina"));
         Assert.True(Menu.outOff.gameObject.activeSelf);
@@ -302,11 +324,9 @@ public class MenuTests : GameTest
     [Fact]
     public void StaminaRegeneratesAMinuteAPointUpTo150()
     {
-        StartMenu();
-        StaminaControl.Instance.changeStamina(-11);
-        Run("wait 120");
-        Assert.Equal(141f, PlayerPrefs.GetFloat("stamina"));
-        StaminaControl.Instance.changeStamina(8);
+        StartMenuWithStamina(147);
+        Run("wait 121");
+        Assert.Equal(149f, PlayerPrefs.GetFloat("stamina"));
         Run("wait 120");
         Assert.Equal(150f, PlayerPrefs.GetFloat("stamina"));
         Assert.Equal("150", TextOf("StaminaText"));
@@ -322,10 +342,7 @@ public class MenuTests : GameTest
     {
         StartMenu();
         Run("send MenuControl settingBt");
-        Menu.settingMenu.Music.value = 0.3f;
-        Menu.settingMenu.Fx.value = 0.6f;
-        Menu.settingMenu.Efff.isOn = false;
-        Menu.settingMenu.Vibra.isOn = false;
+        Run("send Music set_value 0.3", "send Sound set_value 0.6", "send Effect set_isOn false", "send Vibration set_isOn false");
         Run("send SettingMenu OnChangeMusic", "send SettingMenu OnChangeFX", "send SettingMenu ChangeEnableEff",
             "send SettingMenu ChangeEnableVibra");
         Assert.Equal(1, PlayerPrefs.GetInt("enableEff"));
