@@ -7,8 +7,6 @@ using static Builder;
 // and the Resources prefabs "noti" and "SaleIventoryGameplay". Blank sprites stand in for the art.
 public static class GamePlayHud
 {
-    static readonly string[] missions = { "Clear the level", "Finish with 60 s left", "Take little damage" };
-
     // Called by GamePlay.Build once GameManager is added (and Camera.main exists, read by InitUIPlayerControl.Start):
     // builds the canvas "Canvas" and sets gm.bosHp; returns the canvas. LevelUpControl sets GameManager.LevelUp
     // (a field); SaleInventoryIngame needs an IapControl in the scene.
@@ -73,7 +71,7 @@ public static class GamePlayHud
         ui.lvUp.damageText = Txt("Damage", ui.lvUp.gameObject);
         ui.lvUp.defText = Txt("Defense", ui.lvUp.gameObject);
         ui.lvUp.hpText = Txt("HP", ui.lvUp.gameObject);
-        ui.popUpnext = BuildPopUpNext(cv);
+        ui.popUpnext = Menu.LevelPopUp("PopUpNext", cv.transform);
 
         ui.pausePopUp = Obj("Pause", cv, false).AddComponent<PausePopUp>();
         Txt("Title", ui.pausePopUp.gameObject, "PAUSE");
@@ -91,7 +89,7 @@ public static class GamePlayHud
         win.mission = new Animator[3];
         for (int i = 0; i < 3; i++)
         {
-            win.mission[i] = Txt("Mission" + (i + 1), win.gameObject, missions[i]).gameObject.AddComponent<Animator>();
+            win.mission[i] = Txt("Mission" + (i + 1), win.gameObject, Menu.missions[i]).gameObject.AddComponent<Animator>();
             win.Star[i] = Img("Star" + (i + 1), win.gameObject, false).gameObject;
         }
         win.t = new Text[] { Txt("Exp", win.gameObject), Txt("Gold", win.gameObject), Txt("Time", win.gameObject) };
@@ -124,37 +122,6 @@ public static class GamePlayHud
             doG[i].next = Obj("Next", doG[i].gameObject, false);
         }
         return doG;
-    }
-
-    static PopUpSlLevelControl BuildPopUpNext(GameObject cv)
-    {
-        PopUpSlLevelControl pop = Obj("PopUpNext", cv, false).AddComponent<PopUpSlLevelControl>();
-        GameObject p = pop.gameObject;
-        pop.imgPop = p.AddComponent<Image>();
-        pop.spr = new Sprite[] { Sprite.Create("PopNormal"), Sprite.Create("PopHard"), Sprite.Create("PopGod") };
-        pop.txtLevel = Txt("Level", p);
-        pop.goldreward = Txt("GoldReward", p);
-        pop.expreward = Txt("ExpReward", p);
-        pop.starMission = new GameObject[3];
-        pop.textMission = new Text[3];
-        for (int i = 0; i < 3; i++)
-        {
-            pop.textMission[i] = Txt("Mission" + (i + 1), p, missions[i]);
-            pop.starMission[i] = Img("Star" + (i + 1), p, false).gameObject;
-        }
-        string[] items = { "Attack", "Defense", "Health", "Auto" };
-        pop.textItemPowerUp = new Text[4];
-        pop.textCountItem = new Text[4];
-        pop.ImgEff = new GameObject[4];
-        for (int i = 0; i < 4; i++)
-        {
-            GameObject item = Obj(items[i], p);
-            pop.textCountItem[i] = Txt("Count", item);
-            pop.ImgEff[i] = Img("Selected", item, false).gameObject;
-            pop.textItemPowerUp[i] = Txt("PowerUp" + (i + 1), p);
-            pop.textItemPowerUp[i].gameObject.SetActive(false);
-        }
-        return pop;
     }
 
     public static void Register()

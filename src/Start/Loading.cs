@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 // The "Loading" scene (build index 0): the new player's defaults, the loading screen and the services that
 // persist across scenes; and the VIP assets they load.
@@ -38,9 +37,7 @@ public static class Loading
 
         LoadingControl loading = new GameObject("Loading").AddComponent<LoadingControl>();
         loading.anim = loading.gameObject.AddComponent<Animator>();
-        GameObject tip = new GameObject("Tip");
-        tip.transform.SetParent(loading.transform);
-        loading.txt = tip.AddComponent<Text>();
+        loading.txt = Builder.Txt("Tip", loading.transform);
         loading.ListTip = new[] {
             "Dash through enemies to dodge their attacks.",
             "Upgrade your stats in the menu to grow stronger.",

@@ -7,6 +7,8 @@ using static Builder;
 // with plain data and blank sprites; and the Resources prefabs "tutorial" and "HotSaleMenu".
 public static class Menu
 {
+    public static readonly string[] missions = { "Clear the level", "Clear it with 60 s left", "Lose at most 15 % health" };
+
     public static void Register()
     {
         GameObject tutorial = Prefab.New("tutorial");
@@ -263,7 +265,15 @@ public static class Menu
             sl.lvControl[i] = lv;
         }
 
-        PopUpSlLevelControl popup = Obj("PopUp", sl.transform, false).AddComponent<PopUpSlLevelControl>();
+        PopUpSlLevelControl popup = LevelPopUp("PopUp", sl.transform);
+        sl.popUp = popup.gameObject;
+        menu.popup = popup;
+    }
+
+    // The level pop-up (PopUpSlLevelControl), in the menu's level choice and in the level scenes' HUD.
+    public static PopUpSlLevelControl LevelPopUp(string name, Transform parent)
+    {
+        PopUpSlLevelControl popup = Obj(name, parent, false).AddComponent<PopUpSlLevelControl>();
         popup.imgPop = Img("Mode", popup.transform);
         popup.spr = Sprites("popup", 3);
         popup.txtLevel = Txt("Title", popup.transform);
@@ -271,7 +281,6 @@ public static class Menu
         popup.expreward = Txt("ExpReward", popup.transform);
         popup.textMission = new Text[3];
         popup.starMission = new GameObject[3];
-        string[] missions = { "Clear the level", "Clear it with 60 s left", "Lose at most 15 % health" };
         for (int i = 0; i < 3; i++)
         {
             popup.textMission[i] = Txt("Mission" + (i + 1), popup.transform, missions[i]);
@@ -292,8 +301,7 @@ public static class Menu
             popup.textItemPowerUp[i] = Txt("PowerUpText" + (i + 1), popup.transform);
             popup.textItemPowerUp[i].gameObject.SetActive(false);
         }
-        sl.popUp = popup.gameObject;
-        menu.popup = popup;
+        return popup;
     }
 
     static Sprite[] Sprites(string name, int count)

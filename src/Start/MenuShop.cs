@@ -4,8 +4,7 @@ using UnityEngine.UI;
 using static Builder;
 
 // The gear and shop part of the "Menu" scene, called by Menu.Build once MenuControl and the canvas exist.
-// On MenuControl it sets: UIInventory and storePanel (only when Menu.Build left them null), sto, outOff,
-// notiEndless, rewaredObj, itemShop, spriteItem, and baseGame (only when null).
+// On MenuControl it sets: UIInventory, storePanel, sto, outOff, notiEndless, rewaredObj, itemShop and spriteItem.
 // It creates: "CreateGear" (CreateGearControl with GearData), "Iap" (IapControl), the inventory
 // (GearUIControl on UIInventory, slots "GearSlot1".."GearSlot15", "GearInfo" and "EquippedInfo"), the store
 // (StoreControl on storePanel, tabs "HotTab".."InventoryTab", panels "HotShop".."InventoryShop" with the packs),
@@ -16,17 +15,10 @@ public static class MenuShop
     {
         GearData.Fill(new GameObject("CreateGear").AddComponent<CreateGearControl>());
         new GameObject("Iap").AddComponent<IapControl>();
-        if (menu.baseGame == null)
-        {
-            menu.baseGame = GearData.BaseGames();
-        }
-        Transform popups = menu.Cv2 != null ? menu.Cv2 : canvas;
+        Transform popups = menu.Cv2;
 
         // inventory
-        if (menu.UIInventory == null)
-        {
-            menu.UIInventory = Obj("Inventory", canvas, false);
-        }
+        menu.UIInventory = Obj("Inventory", canvas, false);
         GearUIControl gearUI = menu.UIInventory.AddComponent<GearUIControl>();
         Transform inv = menu.UIInventory.transform;
         gearUI.animator = menu.UIInventory.AddComponent<Animator>();
@@ -87,11 +79,8 @@ public static class MenuShop
         gearUI.inforInChar = Info("EquippedInfo", inv, false);
 
         // store: tabs Hot, Bundle, Gem, Stamina, PowerUp, Gold, Inventory
-        if (menu.storePanel == null)
-        {
-            menu.storePanel = Obj("Store", canvas, false).AddComponent<UIMenuControl>();
-            menu.storePanel.animator = menu.storePanel.gameObject.AddComponent<Animator>();
-        }
+        menu.storePanel = Obj("Store", canvas, false).AddComponent<UIMenuControl>();
+        menu.storePanel.animator = menu.storePanel.gameObject.AddComponent<Animator>();
         StoreControl sto = menu.storePanel.gameObject.AddComponent<StoreControl>();
         Transform store = sto.transform;
         string[] shopTabs = { "Hot", "Bundle", "Gem", "Stamina", "PowerUp", "Gold", "Inventory" };

@@ -4,7 +4,7 @@ using static Builder;
 
 // The player-side prefabs and their pool, as the project's prefab files held them; used by the Menu and GamePlay
 // builders: `PlayerPrefabs.Build()` creates the pool "player" with every prefab that PoolPlayer spawns and the
-// PoolPlayer on it, and returns that object. Prefabs: "Player100" (Player1Control and what PlayerControl.Init and
+// PoolPlayer on it. Prefabs: "Player100" (Player1Control and what PlayerControl.Init and
 // Player1Control read), "weapon100", "helmet100", "Player_Clone100" (ClonePlayerControl in a child), "Shadow1..3",
 // "Skill1" (Skill1RenderControl), "SlashSkill3Obj" (Skill3RenderControl), "EffSwordSkill1" and the slash effects
 // of CreateSlashAttck. Blank objects stand in for the art.
@@ -12,7 +12,7 @@ public static class PlayerPrefabs
 {
     static readonly string[] slashes = { "Slash1", "Slash2", "Slash3", "Slash4", "SlashDash", "SlashJump2", "SlashJumpAttack1" };
 
-    public static GameObject Build()
+    public static void Build()
     {
         SpawnPool pool = PoolManager.Pools.Create("player");
         Add(pool, Player());
@@ -56,7 +56,6 @@ public static class PlayerPrefabs
         }
 
         pool.gameObject.AddComponent<PoolPlayer>();
-        return pool.gameObject;
     }
 
     static GameObject Player()
