@@ -16,7 +16,7 @@ public class GearShopTests : GameTest
         PlayerPrefs.SetInt("ftur", 7);
         PlayerPrefs.SetFloat("gold", gold);
         PlayerPrefs.SetFloat("gem", gem);
-        PlayerPrefs.SetString("listweapon", "{\"listweapon\":" + JsonSerializer.Serialize(weapons, new JsonSerializerOptions { IncludeFields = true }) + "}");
+        PlayerPrefs.SetString("listweapon", JsonUtility.ToJson(new ListWeapon { listweapon = weapons.ToList() }));
         PlayerPrefs.SetString("nextscenes", "Menu");
         LoadNext();
     }
@@ -79,7 +79,7 @@ public class GearShopTests : GameTest
         LoadNext();
         Run("send Canvas InventoryBt true");
         Assert.Equal(atk + 20, Shown("Stats", "Atk"));
-        GearBase saved = JsonSerializer.Deserialize<ListWeapon>(PlayerPrefs.GetString("listweapon"), new JsonSerializerOptions { IncludeFields = true }).listweapon[0];
+        GearBase saved = JsonUtility.FromJson<ListWeapon>(PlayerPrefs.GetString("listweapon")).listweapon[0];
         Assert.True(saved.isSelect && saved.OriValue == 20);
     }
 

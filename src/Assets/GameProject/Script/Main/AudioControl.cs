@@ -1,12 +1,9 @@
 using UnityEngine;
 // Stand-in for the game's sound service: there is no audio device here, so nothing is heard.
-// It saves the volumes that SettingMenu shows (PlayerPrefs volumnMusic/volumnFX) and keeps the music
-// and the last sound effect asked for, an effect only while the effects volume is above 0.
+// It saves the volumes that SettingMenu shows (PlayerPrefs volumnMusic/volumnFX).
 public class AudioControl : MonoBehaviour {
 
 	public static AudioControl Instance;
-	public int music = -1;
-	public string lastFx;
 
 	void Awake()
 	{
@@ -15,7 +12,6 @@ public class AudioControl : MonoBehaviour {
 	}
 	public void OpenMusic(int index)
 	{
-		music = index;
 	}
 	public void ChangeVolumnMusic(float v)
 	{
@@ -59,9 +55,5 @@ public class AudioControl : MonoBehaviour {
 	}
 	void Fx(string sound)
 	{
-		if (PlayerPrefs.GetFloat("volumnFX") > 0)
-		{
-			lastFx = sound;
-		}
 	}
 }

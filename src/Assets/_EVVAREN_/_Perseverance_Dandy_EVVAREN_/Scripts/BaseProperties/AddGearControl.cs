@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Text.Json;
 using UnityEngine;
 
 /***
@@ -8,7 +7,6 @@ using UnityEngine;
  * Each list is kept best first (OriValue+valueUpgrade); the equipped item has isSelect.
  * **/
 public static class AddGearControl {
-	static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 	static readonly string[] keys = { "listweapon", "listhelmet", "listbody", "listring" };
 	static readonly string[] json = new string[4];
 	static ListWeapon _listweapon;
@@ -24,7 +22,7 @@ public static class AddGearControl {
 	static T Load<T> (ref T list, int type) where T : new() {
 		string s = PlayerPrefs.GetString (keys [type]);
 		if (list == null || s != json [type]) {
-			list = s == string.Empty ? new T () : JsonSerializer.Deserialize<T> (s, options);
+			list = s == string.Empty ? new T () : JsonUtility.FromJson<T> (s);
 			json [type] = s;
 		}
 		return list;
@@ -43,7 +41,7 @@ public static class AddGearControl {
 	}
 	static void Save (int type) {
 		object list = type == 0 ? listweapon : type == 1 ? listhelmet : type == 2 ? listbody : (object)listring;
-		json [type] = JsonSerializer.Serialize (list, list.GetType (), options);
+		json [type] = JsonUtility.ToJson (list);
 		PlayerPrefs.SetString (keys [type], json [type]);
 	}
 	static void Place (List<GearBase> list, GearBase g) {
