@@ -6,25 +6,6 @@ using Xunit;
 // trial level; then the exp curve and E4's jump speed.
 public class GamePlayTests : GameTest
 {
-    // The map's first two waves cleared, up to the start of its last.
-    static void ClearTwoWaves(string map)
-    {
-        Play(map);
-        Run("wait 4");
-        Kill("E1", "E2", "E1");
-        Run("wait 4");
-        Kill("E2", "E3", "E4");
-        Run("wait 4");
-    }
-
-    // The three waves of level 1-1 cleared, then the victory clip's event.
-    static void WinLevel1()
-    {
-        ClearTwoWaves("mapnormal1");
-        Kill("E1", "E3", "E4", "E5");
-        Run("send Player100 OutPush");
-    }
-
     [Fact]
     public void PlayingLevelOneShowsTheMapAndBringsTheFirstWave()
     {
@@ -98,8 +79,8 @@ public class GamePlayTests : GameTest
         Run("send Win ActiveStar", "wait 2");
         string win = Show("Canvas/Win");
         Assert.Contains("Star3", win);
-        Assert.Contains("Gold \"0  (+110)\"", win);
-        Assert.Equal(110f, PlayerPrefs.GetFloat("gold"));
+        Assert.Contains("Gold \"" + (int)GameManager.Instance.goldLevel + "  (+110)\"", win);
+        Assert.Equal(GameManager.Instance.goldLevel + 110, PlayerPrefs.GetFloat("gold"), 3);
         Assert.Equal(3, PlayerPrefs.GetInt("levelnv"));
         Assert.Contains("Level \"LEVEL 3\"", Show("Canvas/LevelUp"));
         Assert.Equal(3, PlayerPrefs.GetInt("countStarnormal1"));
@@ -108,17 +89,28 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void DyingShowsTheLoseScreenAndSavesTheLevelsGold()
+    public void DyingShowsTheLoseScreenWithTheLootAndSavesTheLevelsGoldThatItsAdDoubles()
     {
         Play("mapnormal1");
         Run("wait 4");
-        Kill("E1");
-        Run("send Player100 OnTriggerEnter gold", "send Player1Control hit 100000");
+        Kill("E1", "E2", "E1");
+        for (int i = 0; i < 9; i++)
+            Run("send Player100 OnTriggerEnter gold", "send Player100 OnTriggerEnter do");
+        Run("send Player1Control hit 100000");
         Assert.Contains("YOU DIED", Show("Canvas/TextEnd"));
         Assert.Equal(GameStatesControl.GameState.gameover, GameStatesControl.Instance.gameState);
         Run("send Player100 OutDie");
-        Assert.Contains("Exp \"4\"", Show("Canvas/Lose"));
-        Assert.Equal(0.8f, PlayerPrefs.GetFloat("gold"), 3);
+        string lose = Show("Canvas/Lose");
+        Assert.Contains("Exp \"12\"", lose);
+        GearBase g = GameManager.Instance.gbase[0];
+        Assert.Contains("Gear1\n    Img\n    Name \"" + CreateGearControl.Instance.ListNameWeapon[g.indexImage] + "\"", lose);
+        Assert.Contains("Gear" + (GameManager.Instance.gbase.Count + 1) + "\n    Name \"\"\n    Next", lose);
+        int levelGold = (int)GameManager.Instance.goldLevel;
+        Assert.Contains("Gold \"" + levelGold + "\"", lose);
+        Assert.Equal(GameManager.Instance.goldLevel, PlayerPrefs.GetFloat("gold"), 3);
+        Run("send Lose showAdGold");
+        Assert.Contains("Gold \"" + 2 * levelGold + "\"", Show("Canvas/Lose"));
+        Assert.Equal(GameManager.Instance.goldLevel + levelGold, PlayerPrefs.GetFloat("gold"), 3);
     }
 
     [Fact]

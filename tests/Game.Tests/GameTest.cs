@@ -56,6 +56,27 @@ public abstract class GameTest : IDisposable
         LoadNext();
     }
 
+    // The map's first two waves cleared, the first one's gold picked up, up to the start of its last.
+    protected static void ClearTwoWaves(string map)
+    {
+        Play(map);
+        Run("wait 4");
+        Kill("E1", "E2", "E1");
+        for (int i = 0; i < 9; i++)
+            Run("send Player100 OnTriggerEnter gold");
+        Run("wait 4");
+        Kill("E2", "E3", "E4");
+        Run("wait 4");
+    }
+
+    // The three waves of level 1-1 cleared, then the victory clip's event.
+    protected static void WinLevel1()
+    {
+        ClearTwoWaves("mapnormal1");
+        Kill("E1", "E3", "E4", "E5");
+        Run("send Player100 OutPush");
+    }
+
     // A killing blow, then the death clip's event that despawns the enemy.
     protected static void Kill(params string[] enemies)
     {

@@ -2,25 +2,10 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// The level scenes' HUD: the controls, a skill's cooldown on its button, pause, the win and lose screens' rewarded ads and
-// looted gear; then the level-up panel holding the end buttons, the in-game set-piece offer, the hit counter.
+// The level scenes' HUD: the controls, a skill's cooldown on its button, pause, the win screen's rewarded ads; then the
+// level-up panel holding the end buttons, the in-game set-piece offer, the hit counter.
 public class HudTests : GameTest
 {
-    // Level 1-1 won with its first wave's gold picked up, the stars shown and the count-up done.
-    static void WinLevel1()
-    {
-        Play("mapnormal1");
-        Run("wait 4");
-        Kill("E1", "E2", "E1");
-        for (int i = 0; i < 9; i++)
-            Run("send Player100 OnTriggerEnter gold");
-        Run("wait 4");
-        Kill("E2", "E3", "E4");
-        Run("wait 4");
-        Kill("E1", "E3", "E4", "E5");
-        Run("send Player100 OutPush", "send Win ActiveStar", "wait 2");
-    }
-
     [Fact]
     public void UsingASkillGreysItsButtonForItsCooldown()
     {
@@ -70,35 +55,15 @@ public class HudTests : GameTest
     public void TheWinScreensRewardedAdsDoubleItsGoldAndExp()
     {
         WinLevel1();
+        Run("send Win ActiveStar", "wait 2");
         float gold = PlayerPrefs.GetFloat("gold");
         int levelGold = (int)GameManager.Instance.goldLevel;
-        Assert.Contains("Gold \"" + levelGold + "  (+110)\"", Show("Canvas/Win"));
         Run("send Win showAdGold", "send Win showAdExp", "wait 1");
         string win = Show("Canvas/Win");
         Assert.Contains("Gold \"" + 2 * levelGold + "  (+110)\"", win);
         Assert.Contains("Exp \"" + 2 * (int)GameManager.Instance.exp + "  (+105)\"", win);
         Assert.DoesNotContain("X2", win);
         Assert.Equal(gold + levelGold, PlayerPrefs.GetFloat("gold"), 3);
-    }
-
-    [Fact]
-    public void TheLoseScreenShowsTheLootedGearAndItsAdDoublesTheGold()
-    {
-        Play("mapnormal1");
-        Run("wait 4");
-        Kill("E1", "E2", "E1");
-        for (int i = 0; i < 9; i++)
-            Run("send Player100 OnTriggerEnter gold", "send Player100 OnTriggerEnter do");
-        Run("send Player1Control hit 100000", "send Player100 OutDie");
-        GearBase g = GameManager.Instance.gbase[0];
-        string lose = Show("Canvas/Lose");
-        Assert.Contains("Gear1\n    Img\n    Name \"" + CreateGearControl.Instance.ListNameWeapon[g.indexImage] + "\"", lose);
-        Assert.Contains("Gear" + (GameManager.Instance.gbase.Count + 1) + "\n    Name \"\"\n    Next", lose);
-        int levelGold = (int)GameManager.Instance.goldLevel;
-        Assert.Contains("Gold \"" + levelGold + "\"", lose);
-        Run("send Lose showAdGold");
-        Assert.Contains("Gold \"" + 2 * levelGold + "\"", Show("Canvas/Lose"));
-        Assert.Equal(GameManager.Instance.goldLevel + levelGold, PlayerPrefs.GetFloat("gold"), 3);
     }
 
     [Fact]

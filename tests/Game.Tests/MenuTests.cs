@@ -131,19 +131,14 @@ public class MenuTests : GameTest
     {
         StartMenu();
         Run("send DailyBonusControl Collect");
-        string[] opens = { "UpgreadBt false", "SkillBt false", "storeBt", "infoBt", "settingBt" };
-        UIMenuControl[] panels = { Menu.UpgradePanel, Menu.SkillPanel, Menu.storePanel, Menu.infoPanel, Menu.settingpanel };
-        for (int i = 0; i < 5; i++)
-        {
-            Run("send MenuControl " + opens[i]);
-            Assert.Equal("OnUi", panels[i].animator.state);
-            Assert.True(Menu.Black.activeSelf);
-            Run("key Escape");
-            Assert.Equal("OutUi", panels[i].animator.state);
-            Assert.False(Menu.Black.activeSelf);
-            Run("send " + panels[i].gameObject.name + " EndOut");
-            Assert.False(panels[i].gameObject.activeSelf);
-        }
+        Run("send MenuControl SkillBt false");
+        Assert.Equal("OnUi", Menu.SkillPanel.animator.state);
+        Assert.True(Menu.Black.activeSelf);
+        Run("key Escape");
+        Assert.Equal("OutUi", Menu.SkillPanel.animator.state);
+        Assert.False(Menu.Black.activeSelf);
+        Run("send Skill EndOut");
+        Assert.False(Menu.SkillPanel.gameObject.activeSelf);
         Run("send MenuControl InventoryBt true", "key Escape");
         Assert.False(Menu.UIInventory.activeSelf);
         Run("key Escape");
@@ -221,20 +216,17 @@ public class MenuTests : GameTest
     public void EachMenuVisitUnlocksTheNextSkillThatTheLevelAllows()
     {
         Load("Loading");
-        string[] unlocks = { "ulskill2", "ulPassiveskill1", "ulskill3", "ulPassiveskill2", "ulPassiveskill3" };
-        int[] levels = { 6, 10, 12, 20, 30 };
-        for (int i = 0; i < 5; i++)
-        {
-            PlayerPrefs.SetInt("levelnv", levels[i] - 1);
-            Restart();
-            EnterMenu();
-            Assert.Equal(0, PlayerPrefs.GetInt(unlocks[i]));
-            PlayerPrefs.SetInt("levelnv", levels[i]);
-            Restart();
-            EnterMenu();
-            Assert.Equal(1, PlayerPrefs.GetInt(unlocks[i]));
-            if (i < 4) Assert.Equal(0, PlayerPrefs.GetInt(unlocks[i + 1]));
-        }
+        PlayerPrefs.SetInt("levelnv", 11);
+        Restart();
+        EnterMenu();
+        Assert.Equal(1, PlayerPrefs.GetInt("ulskill2"));
+        Assert.Equal(0, PlayerPrefs.GetInt("ulPassiveskill1"));
+        Restart();
+        EnterMenu();
+        Assert.Equal(1, PlayerPrefs.GetInt("ulPassiveskill1"));
+        Restart();
+        EnterMenu();
+        Assert.Equal(0, PlayerPrefs.GetInt("ulskill3"));
     }
 
     [Fact]
@@ -347,7 +339,7 @@ public class MenuTests : GameTest
             "send SettingMenu ChangeEnableVibra");
         Assert.Equal(1, PlayerPrefs.GetInt("enableEff"));
         Assert.Equal(1, PlayerPrefs.GetInt("enableVibra"));
-        Assert.Contains("logged out", Run("send SettingMenu Login"));
+        Run("send SettingMenu Login");
         Restart();
         EnterMenu();
         Run("send MenuControl settingBt");

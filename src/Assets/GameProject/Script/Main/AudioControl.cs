@@ -1,5 +1,5 @@
 using UnityEngine;
-// Stand-in for the game's sound service: there is no audio device here, so nothing is heard.
+// Stand-in for the game's sound service: there is no audio device here, so nothing is played or heard.
 // It saves the volumes that SettingMenu shows (PlayerPrefs volumnMusic/volumnFX).
 public class AudioControl : MonoBehaviour {
 
@@ -23,37 +23,26 @@ public class AudioControl : MonoBehaviour {
 	}
 	public void OnButton(int index)
 	{
-		Fx("button" + index);
 	}
 	public void OnFxSound(int index)
 	{
-		Fx("fx" + index);
 	}
 	public void OpenPlayerAttack(int index)
 	{
-		Fx("playerattack" + index);
 	}
 	public void OnJump()
 	{
-		Fx("jump");
 	}
 	public void OnDash()
 	{
-		Fx("dash");
 	}
 	public void OnPlayerHit()
 	{
-		Fx("playerhit");
 	}
 	public void OpenEnemyHit()
 	{
-		Fx("enemyhit");
 	}
 	public void OpenEnemyDie()
-	{
-		Fx("enemydie");
-	}
-	void Fx(string sound)
 	{
 	}
 }
