@@ -47,7 +47,7 @@ public class GearObjUI : MonoBehaviour
                         }
                         else
                         {
-                            if(txt.activeInHierarchy)
+                            if(txt.activeSelf)
                             txt.SetActive(false);
                         }
                     }
@@ -98,7 +98,7 @@ public class GearObjUI : MonoBehaviour
                         }
                         else
                         {
-                            if(txt.activeInHierarchy)
+                            if(txt.activeSelf)
                             txt.SetActive(false);
                         }
                     }
@@ -148,7 +148,7 @@ public class GearObjUI : MonoBehaviour
                         }
                         else
                         {
-                            if(txt.activeInHierarchy)
+                            if(txt.activeSelf)
                             txt.SetActive(false);
                         }
                     }
@@ -198,7 +198,7 @@ public class GearObjUI : MonoBehaviour
                         }
                         else
                         {
-                            if(txt.activeInHierarchy)
+                            if(txt.activeSelf)
                             txt.SetActive(false);
                         }
                     }

@@ -99,9 +99,9 @@ public static class Menu
             s.isPassive = i >= 3;
             s.TextValue = "";
             s.ava = Sprite.Create(skills[i]);
-            s.value = new int[21];
-            s.countDown = new float[21];
-            for (int l = 0; l <= 20; l++)
+            s.value = new int[20];
+            s.countDown = new float[20];
+            for (int l = 0; l < 20; l++)
             {
                 s.value[l] = step[i] * (l + 1);
                 s.countDown[l] = i < 3 ? cooldown[i] - 0.5f * l : 0;

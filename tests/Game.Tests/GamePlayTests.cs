@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // The level scenes: waves, kills and drops, bosses, win and lose, the after-level buttons, the tutorial and the
-// trial level; then the exp curve and E4's jump speed.
+// trial level; then the exp curve, the strength of an enemy that E16 throws in, and E4's jump speed.
 public class GamePlayTests : GameTest
 {
     [Fact]
@@ -239,6 +239,20 @@ public class GamePlayTests : GameTest
         Assert.Equal(7f, PlayerPrefs.GetFloat("exp"));
         Assert.Equal(21f, GameManager.Instance.exp);
         Assert.Contains("EXP: 7/", Show("Canvas/ExpPlayer"));
+    }
+
+    [Fact]
+    public void AnEnemyThatE16ThrowsInHasTheStrengthOfItsLevel()
+    {
+        Play("mapnormal1");
+        float x = PlayerControl.Instance.transform.position.x;
+        PoolManager.Pools["enemy"].Spawn("E16").GetComponent<EnemyBase>().Init(x + 5, 5);
+        Run("send E16 StartCallE", "wait 0.25", "send E16 StopCallE");
+        EnemyBase thrown = Host.Find("E15").GetComponent<EnemyBase>();
+        EnemyBase walker = PoolManager.Pools["enemy"].Spawn("E15").GetComponent<EnemyBase>();
+        walker.Init(x + 8, 5);
+        Assert.Equal(walker.hp, thrown.hp);
+        Assert.Equal(walker.damage, thrown.damage);
     }
 
     [Fact]

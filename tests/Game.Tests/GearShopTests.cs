@@ -8,14 +8,15 @@ using Xunit;
 // the shop tabs and purchases for money; then the rules they rest on.
 public class GearShopTests : GameTest
 {
-    // Opens the menu as the loading screen does after the first start, with the gear lists saved as given.
-    static void OpenMenu(float gold = 0, float gem = 0, params GearBase[] weapons)
+    // Opens the menu as the loading screen does after the first start, with the weapon and helmet lists saved as given.
+    static void OpenMenu(float gold = 0, float gem = 0, params GearBase[] gear)
     {
         Load("Loading");
         PlayerPrefs.SetInt("ftur", 7);
         PlayerPrefs.SetFloat("gold", gold);
         PlayerPrefs.SetFloat("gem", gem);
-        PlayerPrefs.SetString("listweapon", JsonUtility.ToJson(new ListWeapon { listweapon = weapons.ToList() }));
+        PlayerPrefs.SetString("listweapon", JsonUtility.ToJson(new ListWeapon { listweapon = gear.Where(g => g.TypeGear == 0).ToList() }));
+        PlayerPrefs.SetString("listhelmet", JsonUtility.ToJson(new ListHelmet { listhelmet = gear.Where(g => g.TypeGear == 1).ToList() }));
         PlayerPrefs.SetString("nextscenes", "Menu");
         LoadNext();
     }
@@ -80,6 +81,19 @@ public class GearShopTests : GameTest
         Assert.Equal(atk + 20, Shown("Stats", "Atk"));
         GearBase saved = JsonUtility.FromJson<ListWeapon>(PlayerPrefs.GetString("listweapon")).listweapon[0];
         Assert.True(saved.isSelect && saved.OriValue == 20);
+    }
+
+    [Fact]
+    public void ASlotHiddenByAnotherTabShowsNoOldGainForAnItemThatIsNoBetter()
+    {
+        GearBase worse = Weapon(0, 5), worn = Weapon(1, 10, true);
+        worse.TypeGear = worn.TypeGear = 1;
+        OpenMenu(0, 0, Weapon(0, 30), worse, worn);
+        Run("send Canvas InventoryBt true");
+        Assert.Contains("Gain \"+30.00", Show("GearSlot1"));
+        Run("send Inventory OpenRingopUp", "send Inventory OpenHelmetPopUp");
+        Assert.Contains("Wooden Helmet", Show("GearSlot1"));
+        Assert.DoesNotContain("Gain", Show("GearSlot1"));
     }
 
     [Fact]

@@ -195,6 +195,22 @@ public class MenuTests : GameTest
         Assert.Equal(800f, PlayerPrefs.GetFloat("gold"));
         Assert.Equal(2, PlayerPrefs.GetInt("Passiveskill1"));
         Assert.Equal(4f, PlayerPrefs.GetFloat("Passiveskill1value"));
+        // opening the panel again keeps the values that were paid for
+        Run("key Escape", "send Skill EndOut", "send MenuControl SkillBt false");
+        Assert.Equal(10f, PlayerPrefs.GetFloat("skill1value"));
+        Assert.Equal(4f, PlayerPrefs.GetFloat("Passiveskill1value"));
+    }
+
+    [Fact]
+    public void TheMaxHpPassiveRaisesTheWholeHealth()
+    {
+        StartMenu();
+        PlayerPrefs.SetInt("ulPassiveskill2", 1);
+        Run("send MenuControl InventoryBt true");
+        float health = float.Parse(TextOf("Stats/Health"));
+        Run("send MenuControl SkillBt false", "send MenuControl InventoryBt true");
+        Assert.Equal(2f, PlayerPrefs.GetFloat("Passiveskill2value"));
+        Assert.Equal(Mathf.Round(health * 1.02f), float.Parse(TextOf("Stats/Health")));
     }
 
     [Fact]

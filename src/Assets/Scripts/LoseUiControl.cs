@@ -13,7 +13,7 @@ public class LoseUiControl : MonoBehaviour {
         t[1].text = GetString(gold);
         _exp = exp;
         _gold = gold;
-        t[2].text = time / 60 + ":" + time % 60;
+        t[2].text = time / 60 + ":" + (time % 60).ToString("00");
         for (int i = 0; i < doG.Length; i++) {
             if (i < GameManager.Instance.gbase.Count) {
                 doG[i].Init(GameManager.Instance.gbase[i], false);
@@ -44,7 +44,7 @@ public class LoseUiControl : MonoBehaviour {
     void EndAdsExp () {
         GameManager.Instance.ChangeExp (_exp, true);
         _exp *= 2;
-        t[0].text = "" + _exp;
+        t[0].text = "" + GetString(_exp);
         rewardExp.SetActive (false);
     }
     string GetString(float value)

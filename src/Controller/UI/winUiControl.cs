@@ -23,7 +23,7 @@ public class winUiControl : MonoBehaviour {
         complMiss = completemission;
         t[0].text = "0000"; 
         t[1].text = "0000";
-        t[2].text = time / 60 + ":" + time % 60;
+        t[2].text = time / 60 + ":" + (time % 60).ToString("00");
         _gold = gold;
         _exp = exp;
         curExp = 0;

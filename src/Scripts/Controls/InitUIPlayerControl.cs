@@ -110,7 +110,7 @@ public class InitUIPlayerControl : MonoBehaviour
             if (PlayerControl.Instance.isLeft || PlayerControl.Instance.isRight)
             {
                 if (Input.mousePosition.x - PosOriCircle >= -92 && Input.mousePosition.x - PosOriCircle < 92)
-                    CircleMove.transform.localPosition = new Vector3(Input.mousePosition.x - PosOriCircle, CircleMove.transform.position.y, CircleMove.transform.position.z);
+                    CircleMove.transform.localPosition = new Vector3(Input.mousePosition.x - PosOriCircle, CircleMove.transform.localPosition.y, CircleMove.transform.localPosition.z);
             }
             else
             {

@@ -126,13 +126,13 @@ public class EnemyBase : MonoBehaviour
         if (baseEnemy != null)
         {
             OriHp = Mathf.Round(baseEnemy.hp *
-                (1 + Mathf.Pow(baseEnemy.vH, baseEnemy.scaleH)
+                (1 + baseEnemy.vH * Mathf.Pow(level, baseEnemy.scaleH)
                     - baseEnemy.vH));
             damage = Mathf.Round(baseEnemy.damage *
-                (1 + Mathf.Pow(baseEnemy.vA, baseEnemy.scaleA)
+                (1 + baseEnemy.vA * Mathf.Pow(level, baseEnemy.scaleA)
                     - baseEnemy.vA));
             expValue = Mathf.Round(baseEnemy.exp *
-                (1+Mathf.Pow(baseEnemy.vE, baseEnemy.scaleE)
+                (1+baseEnemy.vE * Mathf.Pow(level, baseEnemy.scaleE)
                     - baseEnemy.vE));
         }
         hp = OriHp;

@@ -51,6 +51,7 @@ public class E5Control : EnemyBase
             if(Vector3.Distance(transform.position, TargetPos) < speed * Time.deltaTime)
             {
                 die();
+                return;
             }
 
             Collider[] hits = Physics.OverlapBox(new Vector3(transform.position.x, transform.position.y + _box.center.y, transform.position.z), _box.size / 2f,Quaternion.identity, 1 << 8);
@@ -63,6 +64,7 @@ public class E5Control : EnemyBase
                     {
                         PlayerControl.Instance.hit(damage);
                         die();
+                        return;
                     }
                 }
 

@@ -432,7 +432,8 @@ public class MenuControl : MonoBehaviour
             SkillPanel.Active();
             Black.SetActive(true);
             AudioControl.Instance.OnButton(0);
-            GAControl.Instance.CheckEventScreenAction("Home Screen Action", "Skill Button", "", 0);
+            if (!isMenu)
+                GAControl.Instance.CheckEventScreenAction("Home Screen Action", "Skill Button", "", 0);
         }
     }
 

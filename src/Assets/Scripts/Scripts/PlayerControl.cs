@@ -296,9 +296,9 @@ public class PlayerControl : MonoBehaviour
                     + PlayerPrefs.GetFloat("shields") * (PlayerPrefs.GetFloat("shields") + 1) * baseGame[1].valueUp/2);
         shield = shield + rtValue.Amor + shield * (rtValue.PerAmor + GameStatesControl.Instance.vipCur.boostPower) / 100;
 
-        hp = Mathf.Round(basePlayer.baseH * (1 + basePlayer.vH * Mathf.Pow(level, basePlayer.scaleH) - basePlayer.vH)
+        hp = Mathf.Round((basePlayer.baseH * (1 + basePlayer.vH * Mathf.Pow(level, basePlayer.scaleH) - basePlayer.vH)
                     + PlayerPrefs.GetFloat("healths") * baseGame[2].baseUp
-                    + PlayerPrefs.GetFloat("healths") * (PlayerPrefs.GetFloat("healths") + 1) * baseGame[2].valueUp / 2
+                    + PlayerPrefs.GetFloat("healths") * (PlayerPrefs.GetFloat("healths") + 1) * baseGame[2].valueUp / 2)
                     * (1 + PlayerPrefs.GetFloat("Passiveskill2value") / 100));
         hp = hp + rtValue.Heal + hp * (rtValue.PerHealth + GameStatesControl.Instance.vipCur.boostPower) / 100;
 

@@ -38,7 +38,7 @@ public class SkillObjControl : MonoBehaviour
 		else
 		{
 			img.sprite = spr[1];
-			PlayerPrefs.SetFloat(name + "value", value[level]);
+			PlayerPrefs.SetFloat(name + "value", value[level - 1]);
 		}
 	}
 

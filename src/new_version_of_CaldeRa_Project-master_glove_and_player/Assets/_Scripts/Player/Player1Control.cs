@@ -371,7 +371,7 @@ public class Player1Control : PlayerControl
 
 	public void CreateSlashAttck(string name)
 	{
-		if (GameStatesControl.Instance.gameState == GameStatesControl.GameState.playing)
+		if (GameStatesControl.Instance.gameState == GameStatesControl.GameState.playing || GameStatesControl.Instance.gameState == GameStatesControl.GameState.tuTut)
 		{
 			if (wp != null)
 			{
