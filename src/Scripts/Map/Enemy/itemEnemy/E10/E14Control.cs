@@ -16,9 +16,9 @@ public class E14Control : EnemyBase
         base.Init(Pos, l);
         distanceAttack = Random.Range(ClampDistanceAttack[0], ClampDistanceAttack[1]);
 
-        Transform a = PoolManager.Pools["effect"].Spawn("EffInit");
-        a.localScale = ScaleInit;
-        a.position = transform.position;
+        Transform eff = PoolManager.Pools["effect"].Spawn("EffInit");
+        eff.localScale = ScaleInit;
+        eff.position = transform.position;
     }
 
     protected override void DoUpdate()

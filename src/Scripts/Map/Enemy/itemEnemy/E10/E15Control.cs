@@ -17,9 +17,9 @@ public class E15Control : EnemyBase
       
         distanceAttack = Random.Range(ClampDistanceAttack[0], ClampDistanceAttack[1]);
 
-        Transform a = PoolManager.Pools["effect"].Spawn("EffInit");
-        a.localScale = ScaleInit;
-        a.position = transform.position;
+        Transform eff = PoolManager.Pools["effect"].Spawn("EffInit");
+        eff.localScale = ScaleInit;
+        eff.position = transform.position;
     }
     public override void Init(Vector3 Pos, Vector3 Force,int l)
     {
