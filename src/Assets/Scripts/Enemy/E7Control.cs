@@ -99,9 +99,9 @@ public class E7Control : EnemyBase
         bl.Clear();
         for (int i = 0; i < PosAttack.Length; i++)
         {
-            Transform effect = PoolManager.Pools["enemy"].Spawn("BulletE7");
-            effect.GetComponent<BulletR7Control>().Init(PosAttack[i], this);
-            bl.Add(effect.GetComponent<BulletR7Control>());
+            Transform bullet = PoolManager.Pools["enemy"].Spawn("BulletE7");
+            bullet.GetComponent<BulletR7Control>().Init(PosAttack[i], this);
+            bl.Add(bullet.GetComponent<BulletR7Control>());
         }
     }
     void OutHit()
