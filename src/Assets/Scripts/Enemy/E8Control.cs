@@ -93,17 +93,17 @@ public class E8Control : EnemyBase
     {
         if (enemyState == EnemyState.die)
             return;
-        Transform effect = PoolManager.Pools["enemy"].Spawn("bullet1E8");
-        effect.GetComponent<BulletE8Control>().Init(PosAttack[0], this, damage);
-        ListBl.Add(effect.GetComponent<BulletE8Control>());
+        Transform bullet = PoolManager.Pools["enemy"].Spawn("bullet1E8");
+        bullet.GetComponent<BulletE8Control>().Init(PosAttack[0], this, damage);
+        ListBl.Add(bullet.GetComponent<BulletE8Control>());
     }
     void CallBullet12()
     {
         if (enemyState == EnemyState.die)
             return;
-        Transform effect = PoolManager.Pools["enemy"].Spawn("bullet2E8");
-        effect.GetComponent<Bullet2E8Control>().Init(PosAttack[1], this);
-        ListBl2.Add(effect.GetComponent<Bullet2E8Control>());
+        Transform bullet = PoolManager.Pools["enemy"].Spawn("bullet2E8");
+        bullet.GetComponent<Bullet2E8Control>().Init(PosAttack[1], this);
+        ListBl2.Add(bullet.GetComponent<Bullet2E8Control>());
     }
     void OutAttack()
     {
