@@ -135,8 +135,8 @@ public class E9Control : EnemyBase
     {
         if (enemyState == EnemyState.die)
             return;
-        Transform effect = PoolManager.Pools["enemy"].Spawn("BulletE9");
-        effect.GetComponent<BulletE9Control>().Init(PosAttack, this);
+        Transform bullet = PoolManager.Pools["enemy"].Spawn("BulletE9");
+        bullet.GetComponent<BulletE9Control>().Init(PosAttack, this);
     }
     void DisableBullet()
     {
