@@ -38,7 +38,7 @@ public class PopUpSlLevelControl : MonoBehaviour
                 break;
         }
 
-        txtLevel.text = "LEVEL " + (int)((index - 1)/10 + 1) + "-" + ((index - 1) % 10 + 1);
+        txtLevel.text = "LEVEL " + ((index - 1)/10 + 1) + "-" + ((index - 1) % 10 + 1);
         goldreward.text = "+ " + (100 + 10 * (count + index)) + " GOLD";
         expreward.text = "+ " + (100 + 5 * (count + index) * (count + index)) + " EXP";
 
