@@ -249,11 +249,11 @@ public class PopUpSlLevelControl : MonoBehaviour
         }
     }
 
-    public void removeText(string index)
+    public void removeText(string word)
     {
         for (int i = 0; i < ListText.Count; i++)
         {
-            if (ListText[i].Contains(index))
+            if (ListText[i].Contains(word))
             {
                 ListText.RemoveAt(i);
                 textItemPowerUp[i].gameObject.SetActive(false);
