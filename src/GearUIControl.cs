@@ -492,17 +492,17 @@ public class GearUIControl : MonoBehaviour
     }
     float ReturnPriceSell(float basev, GearBase _g)
     {
-        float pw = basev*((Mathf.Pow(3*(_g.indexImage)+1,2) + 5f)/5f);
-        float a = basev * ((Mathf.Pow(3 *(_g.indexImage)+ 2, 2) + 5f) / 5f);
-        float b = basev * ((Mathf.Pow(3 *(_g.indexImage)+ 3, 2) + 5f) / 5f);
+        float rarePrice = basev*((Mathf.Pow(3*(_g.indexImage)+1,2) + 5f)/5f);
+        float epicPrice = basev * ((Mathf.Pow(3 *(_g.indexImage)+ 2, 2) + 5f) / 5f);
+        float legendPrice = basev * ((Mathf.Pow(3 *(_g.indexImage)+ 3, 2) + 5f) / 5f);
         switch (Mathf.RoundToInt(_g.TypeRate))
         {
             case 76:
-                return Mathf.Round(pw);
+                return Mathf.Round(rarePrice);
             case 20:
-                return Mathf.Round(a);
+                return Mathf.Round(epicPrice);
             case 4:
-                return Mathf.Round(b);
+                return Mathf.Round(legendPrice);
         }
         return 0;
     }
