@@ -38,7 +38,7 @@ namespace PathologicalGames
             if (inst == null)
             {
                 Transform prefab = prefabs[prefabName];
-                inst = ((GameObject)Object.Instantiate(prefab.gameObject, transform)).transform;
+                inst = Object.Instantiate(prefab.gameObject, transform).transform;
                 inst.name = prefab.name;
                 list.Add(inst);
             }
