@@ -119,7 +119,6 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        internal static string active = "";
         public static void Register(string sceneName, Action build) => Runtime.RegisterScene(sceneName, build);
         /// <summary>Like Unity, the scene changes at the end of the frame.</summary>
         public static void LoadScene(string sceneName) => Runtime.LoadScene(sceneName);

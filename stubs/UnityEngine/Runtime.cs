@@ -161,7 +161,6 @@ namespace UnityEngine
             string name = pendingScene;
             pendingScene = null;
             foreach (GameObject g in roots.Where(r => !r.keep).ToList()) g.DestroyTree();
-            SceneManagement.SceneManager.active = name;
             Time.timeSinceLevelLoad = 0;
             Build(scenes[name]);
         }
