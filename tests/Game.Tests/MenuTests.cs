@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The menu's jobs, started as the program starts them: the Loading scene, then "Menu" on a second start.
+// The menu, started as the program starts it: the Loading scene, then "Menu" on a second start.
 public class MenuTests : GameTest
 {
     static MenuControl Menu => MenuControl.Instance;
